@@ -1,0 +1,342 @@
+using System;
+using UnityEngine;
+using UnityEngine.Purchasing;
+
+namespace CompleteProject
+{
+    // Deriving the Purchaser class from IStoreListener enables it to receive messages from Unity Purchasing.
+    public class Purchaser : MonoBehaviour, IStoreListener
+    {
+
+        #region IDs_TO_CHANGE
+        public static string kProductIDConsumable = "consumable";
+        public static string kProductIDNonConsumable = "com.brimevex.nellaios.iap";
+        private static string kProductNameAppleSubscription = "com.brimevex.nellaios.iap";
+        private static string kProductNameGooglePlaySubscription = "com.brimevex.nellaandroid.iap";
+        public static string kProductIDSubscription = "subscription";
+        #endregion IDs_TO_CHANGE
+        
+
+        // Unity Purchasing system.
+        private static IStoreController m_StoreController;          // The Unity Purchasing system.
+        private static IExtensionProvider m_StoreExtensionProvider; // The store-specific Purchasing subsystems.
+
+        #region Mixpanel
+        const double totalRevenue = 2.99;
+        #endregion Mixpanel
+
+        #region Singleton
+        public static Purchaser sharedInstance;
+        #endregion Singleton
+
+        void Awake()
+        {
+            #region Singleton
+            if (sharedInstance == null)
+            {
+                sharedInstance = this;
+            }
+            else if (sharedInstance != this)
+            {
+                Destroy(this.gameObject);
+            }
+            #endregion Singleton
+        }
+
+        void Start()
+        {
+            #region Singleton
+            DontDestroyOnLoad(this);
+            #endregion Singleton
+
+
+
+            #region Mixpanel
+            mixpanel.Mixpanel.Track("App Launch");
+            #endregion Mixpanel
+
+            // If we haven't set up the Unity Purchasing reference
+            if (m_StoreController == null)
+            {
+                // Begin to configure our connection to Purchasing
+                InitializePurchasing();
+            }
+
+
+            PlayerPrefs.SetString("Gameplay Play Duration", System.DateTime.Now.ToString());
+
+
+            if (PlayerPrefs.GetInt("unlockGame", 0) == 0)
+            {
+                #region Mixpanel
+                //User has not purchased. Revenue zero.
+                mixpanel.Mixpanel.Register("Lifetime Revenue", 0);
+                mixpanel.Mixpanel.people.Set("Lifetime Revenue", 0);
+                #endregion Mixpanel
+            }
+            else
+            {
+                #region Mixpanel
+                mixpanel.Mixpanel.Register("Lifetime Revenue", totalRevenue);
+                mixpanel.Mixpanel.people.Set("Lifetime Revenue", totalRevenue);
+                #endregion
+            }
+        }
+
+        private void OnApplicationQuit()
+        {
+            #region Mixpanel
+            mixpanel.Mixpanel.FlushQueue();
+            #endregion Mixpanel
+        }
+        
+        public void InitializePurchasing()
+        {
+            // If we have already connected to Purchasing ...
+            if (IsInitialized())
+            {
+                // ... we are done here.
+                return;
+            }
+
+            // Create a builder, first passing in a suite of Unity provided stores.
+            var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+
+            // Add a product to sell / restore by way of its identifier, associating the general identifier
+            // with its store-specific identifiers.
+            builder.AddProduct(kProductIDNonConsumable, ProductType.NonConsumable, new IDs()
+            {
+                { kProductNameAppleSubscription, AppleAppStore.Name },
+                { kProductNameGooglePlaySubscription, GooglePlay.Name },
+            });
+
+            // Kick off the remainder of the set-up with an asynchrounous call, passing the configuration 
+            // and this class' instance. Expect a response either in OnInitialized or OnInitializeFailed.
+            UnityPurchasing.Initialize(this, builder);
+        }
+
+
+        private bool IsInitialized()
+        {
+            // Only say we are initialized if both the Purchasing references are set.
+            return m_StoreController != null && m_StoreExtensionProvider != null;
+        }
+
+
+        // Button responses
+
+        // Consumable
+        public void BuyConsumable()
+        {
+            // Buy the consumable product using its general identifier.
+            BuyProductID(kProductIDConsumable);
+        }
+
+
+        // Non Consumable
+        public void BuyNonConsumable()
+        {
+            // Buy the non-consumable product using its general identifier.
+            BuyProductID(kProductIDNonConsumable);
+        }
+
+
+        // Subscription
+        public void BuySubscription()
+        {
+            // Buy the subscription product using its the general identifier.
+            BuyProductID(kProductIDSubscription);
+        }
+
+
+
+        void BuyProductID(string productId)
+        {
+            if (IsInitialized())
+            {
+                // Look up the product reference to the Purchasing system's product catalog.
+                Product product = m_StoreController.products.WithID(productId);
+
+                // If the look up found a product for this device's store and that product is ready to be sold ... 
+                if (product != null && product.availableToPurchase)
+                {
+                    Debug.Log(string.Format("Purchasing product asychronously: '{0}'", product.definition.id));
+                    // ... buy the product. Expect a response either through ProcessPurchase or OnPurchaseFailed asynchronously.
+                    m_StoreController.InitiatePurchase(product);
+                }
+                // Otherwise ...
+                else
+                {
+                    // ... report the product look-up failure situation  
+                    Debug.Log("BuyProductID: FAIL. Not purchasing product, either is not found or is not available for purchase");
+                }
+            }
+            // Otherwise ...
+            else
+            {
+                // ... report the fact Purchasing has not succeeded initializing yet. Consider waiting longer or retrying initiailization.
+                Debug.Log("BuyProductID FAIL. Not initialized.");
+            }
+        }
+
+
+        // Restore purchases previously made by this customer. Some platforms automatically restore purchases, like Google. 
+        // Apple currently requires explicit purchase restoration for IAP, conditionally displaying a password prompt.
+        public void RestorePurchases()
+        {
+            // If Purchasing has not yet been set up ...
+            if (!IsInitialized())
+            {
+                // inform the Alert
+                AlertDialog.CreateLocalizedDialog("genericErrorBody");
+
+                // ... report the fact Purchasing has not succeeded initializing yet. Consider waiting longer or retrying initialization.
+                Debug.Log("RestorePurchases FAIL. Not initialized.");
+                return;
+            }
+
+            // If we are running on an Apple device ... 
+            if (Application.platform == RuntimePlatform.IPhonePlayer ||
+                Application.platform == RuntimePlatform.OSXPlayer)
+            {
+                // ... begin restoring purchases
+                Debug.Log("RestorePurchases started ...");
+
+                // Fetch the Apple store-specific subsystem.
+                var apple = m_StoreExtensionProvider.GetExtension<IAppleExtensions>();
+                // Begin the asynchronous process of restoring purchases. Expect a confirmation response in 
+                // the Action<bool> below, and ProcessPurchase if there are previously purchased products to restore.
+                apple.RestoreTransactions((result) =>
+                {
+                    // The first phase of restoration. If no more responses are received on ProcessPurchase then 
+                    // no purchases are available to be restored.
+                    Debug.Log("RestorePurchases continuing: " + result + ". If no further messages, no purchases available to restore.");
+
+                    if (result == false){
+                        AlertDialog.CreateLocalizedDialog("restoreNothing");
+                    }
+                });
+            }
+            // Otherwise ...
+            else
+            {
+                // We are not running on an Apple device. No work is necessary to restore purchases.
+                Debug.Log("RestorePurchases FAIL. Not supported on this platform. Current = " + Application.platform);
+            }
+        }
+
+
+        //  
+        // --- IStoreListener
+        //
+
+        public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
+        {
+            // Purchasing has succeeded initializing. Collect our Purchasing references.
+            Debug.Log("OnInitialized: PASS");
+
+            // Overall Purchasing system, configured with products for this application.
+            m_StoreController = controller;
+            // Store specific subsystem, for accessing device-specific store features.
+            m_StoreExtensionProvider = extensions;
+        }
+
+
+        public void OnInitializeFailed(InitializationFailureReason error)
+        {
+
+            // Purchasing set-up has not succeeded. Check error for reason. Consider sharing this reason with the user.
+            Debug.Log("OnInitializeFailed InitializationFailureReason:" + error);
+        }
+
+        public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
+        {
+            // A consumable product has been purchased by this user.
+            if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable, StringComparison.Ordinal))
+            {
+                Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            }
+            // Or ... a non-consumable product has been purchased by this user.
+            else if (String.Equals(args.purchasedProduct.definition.id, kProductIDNonConsumable, StringComparison.Ordinal))
+            {
+                Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+
+                PlayerPrefs.SetInt("unlockGame",1);
+                PlayerPrefs.Save();
+
+                GameObject _menu = GameObject.Find("Menu");
+                if (_menu)
+                {
+                    _menu.GetComponent<Menu>().IAPUnlockerWithAnimation(); 
+                }
+
+                GameObject _gameout = GameObject.Find("OfferScreen");
+                if (_gameout)
+                {
+                    _gameout.GetComponent<OfferScreen>().CloseButtonCallBack();
+                }
+
+
+                #region MixpanelGooglePlay
+                mixpanel.Mixpanel.Register("User Type", "paid");
+                mixpanel.Mixpanel.people.Set("User Type", "paid");
+
+                mixpanel.Mixpanel.Register("Lifetime Revenue", totalRevenue);
+                mixpanel.Mixpanel.people.Set("Lifetime Revenue", totalRevenue);
+                mixpanel.Mixpanel.people.TrackCharge(totalRevenue);
+
+                mixpanel.Value purchaseData = new mixpanel.Value();
+                purchaseData["Purchase Name"] = m_StoreController.products.all[0].transactionID;
+                purchaseData["Total Revenue"] = totalRevenue;
+                purchaseData["Real Revenue"] = (float)m_StoreController.products.all[0].metadata.localizedPrice;
+                purchaseData["Real Currency"] = m_StoreController.products.all[0].metadata.isoCurrencyCode;
+
+                mixpanel.Mixpanel.Track("In App Purchase", purchaseData);
+                #endregion MixpanelGooglePlay
+            }
+            // Or ... a subscription product has been purchased by this user.
+            else if (String.Equals(args.purchasedProduct.definition.id, kProductIDSubscription, StringComparison.Ordinal))
+            {
+                Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            }
+            // Or ... an unknown product has been purchased by this user. Fill in additional products here....
+            else
+            {
+                Debug.Log(string.Format("ProcessPurchase: FAIL. Unrecognized product: '{0}'", args.purchasedProduct.definition.id));
+            }
+
+            // Return a flag indicating whether this product has completely been received, or if the application needs 
+            // to be reminded of this purchase at next app launch. Use PurchaseProcessingResult.Pending when still 
+            // saving purchased products to the cloud, and when that save is delayed. 
+            return PurchaseProcessingResult.Complete;
+        }
+
+
+        public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
+        {
+            AlertDialog.CreateLocalizedDialog("genericErrorBody");
+
+            // A product purchase attempt did not succeed. Check failureReason for more detail. Consider sharing 
+            // this reason with the user to guide their troubleshooting actions.
+            Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}",
+                product.definition.storeSpecificId, failureReason));
+        }
+
+        public string GetLocalizedPrice()
+        {
+            if(!IsInitialized())
+            {
+                // ... report the fact Purchasing has not succeeded initializing yet. 
+                Debug.Log("Purchaser FAIL. Not initialized.");
+                return "$" + totalRevenue.ToString();
+            }
+
+            foreach (var product in m_StoreController.products.all)
+            {
+                return product.metadata.localizedPriceString;
+            }
+
+            return "$" + totalRevenue.ToString();
+        }
+    }
+}
