@@ -3,7 +3,6 @@ using Spine;
 using Spine.Unity;
 using DG.Tweening.Core;
 using DG.Tweening;
-using SHSM;
 
 [RequireComponent(typeof(SkeletonAnimation))]
 public class BGL_Nella : MonoBehaviour {

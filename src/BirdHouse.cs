@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using SHSM;
 
 [RequireComponent(typeof(SpriteRenderer))]
 [RequireComponent(typeof(BoxCollider2D))]

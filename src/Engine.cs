@@ -10,7 +10,8 @@ public class Engine : InteractiveLayer {
 	public enum GameMode {
 		TIME,
 		RELAX,
-		TUTORIAL
+		TUTORIAL,
+		MULTI_PLAYER
 	};
 	protected Text uiGameCounter;
 	protected Text uiGameScore;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Shared base for the memory games. It handles the score, the menu buttons, the back key and the

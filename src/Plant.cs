@@ -195,7 +195,7 @@ public class Plant : MonoBehaviour
 		}
 		else if (Engine.actualGameMode == Engine.GameMode.TUTORIAL)
 		{
-			if (WillowNeedsSupport.sharedIstance().tutorialStep == WillowNeedsSupport.TutorialStep.FIRST_DRAG || WillowNeedsSupport.sharedIstance().tutorialStep == WillowNeedsSupport.TutorialStep.SECOND_DRAG)
+			if (WillowNeedsSupport.sharedIstance().tutorialStep == WillowNeedsSupport.TutorialStep.DRAG || WillowNeedsSupport.sharedIstance().tutorialStep == WillowNeedsSupport.TutorialStep.SECOND_DRAG)
 			{
 				base.StartCoroutine(this.Life());
 			}
