@@ -623,7 +623,7 @@ public class BirdsGetLost : Engine {
 		// this.
 		if(entry.animation.Name == supportChar.name + "_nope" || entry.animation.Name == supportChar.name + "_yes")
 		{
-			supportChar.RunAnimation(supportChar.name + "_idle", isLoop: true);
+			supportChar.RunAnimation(supportChar.name + "_idle", loop: true);
 		}
 	}
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using DG.Tweening;
 using DG.Tweening.Core.Easing;
-using DG.Tweening.Plugins.Options;
 using UnityEngine;
 
 [RequireComponent(typeof(SpriteRenderer))]

@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using DG.Tweening.Core.Easing;
-using DG.Tweening.Plugins.Options;
 using UnityEngine;
 
 [RequireComponent(typeof(Rigidbody2D)), RequireComponent(typeof(PolygonCollider2D))]

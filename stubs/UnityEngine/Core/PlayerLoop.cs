@@ -22,10 +22,9 @@ namespace UnityEngine {
 		internal static void Error(Exception e) { errors.Add(e); Log("Exception: " + e); }
 		internal static void Later(float seconds, Action act) { timers.Add((Time.now + seconds - 1e-6, act)); }
 
-		/// <summary>Destroys every object and clears the engine's global state, as a fresh start.</summary>
+		/// <summary>Destroys every scene object (prefabs stay) and clears the engine's global state, as a fresh start.</summary>
 		public static void Reset() {
-			foreach (GameObject g in GameObject.registry.ToList()) if (g.transform.parent == null) g.DestroyNow();
-			GameObject.registry.Clear();
+			foreach (GameObject g in GameObject.all) if (g.transform.parent == null) g.DestroyNow();
 			destroyQueue.Clear(); routines.Clear(); timers.Clear(); printed.Clear(); errors.Clear();
 			Input.Clear(); SceneManager.Clear(); Camera.current = null;
 			Time.now = 0; Time.frameCount = 0; quit = false;
@@ -53,13 +52,17 @@ namespace UnityEngine {
 			Resume(false);
 			foreach (Component c in all) if (c.started && c.live) c.Call("LateUpdate");
 			Resume(true);
+			DestroyQueued();
+			inFrame = false;
+			SceneManager.FinishLoads();
+		}
+
+		internal static void DestroyQueued() {
 			while (destroyQueue.Count > 0) {
 				Object o = destroyQueue[0];
 				destroyQueue.RemoveAt(0);
 				o.DestroyNow();
 			}
-			inFrame = false;
-			SceneManager.FinishLoads();
 		}
 
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine) {

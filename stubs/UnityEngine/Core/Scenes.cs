@@ -72,6 +72,7 @@ namespace UnityEngine.SceneManagement {
 			try { scenes[index].build(); }
 			finally { GameObject.buildingScene = false; }
 			foreach (GameObject g in GameObject.all.Where(g => g.transform.parent == null)) g.Activate();
+			PlayerLoop.DestroyQueued();
 		}
 	}
 }

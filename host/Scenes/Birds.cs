@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class BirdsScene {
+	public static void Build() {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class ExamplesScene {
+	public static void Build() {
+	}
+}

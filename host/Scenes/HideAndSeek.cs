@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class HideAndSeekScene {
+	public static void Build() {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class ImpkinsScene {
+	public static void Build() {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class MemoryScene {
+	public static void Build() {
+	}
+}

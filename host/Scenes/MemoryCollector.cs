@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class MemoryCollectorScene {
+	public static void Build() {
+	}
+}

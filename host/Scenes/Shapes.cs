@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class ShapesScene {
+	public static void Build() {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class TrappedScene {
+	public static void Build() {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class WillowScene {
+	public static void Build() {
+	}
+}
