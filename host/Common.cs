@@ -61,7 +61,7 @@ public static class Common {
 		Transform win = Make.UI("WinScreen", ui, 0, 0, 1920, 1080).transform;
 		Transform heart = Make.UI("Heart", win, 0, 100, 400, 400, typeof(Heart)).transform;
 		Make.Image("HeartCol", heart, 0, -400, 400, 400);
-		Make.UI("CardsContainer", win, 0, -250, 1200, 300, typeof(WinCardsContainer));
+		Make.UI("CardsContainer", win, 0, -250, 1200, 300, typeof(WinCardsContainer)).GetComponent<WinCardsContainer>().cardBack = Resources.Load<Sprite>("Cards/memory-cardback");
 		Make.UI("HearthParticle", win, -700, 480, 50, 50, typeof(ParticleSystem));
 		Make.UI("NellaWinScreen", ui, -600, -200, 400, 600, typeof(SkeletonAnimation), typeof(NellaWinScreen));
 		Transform panelMenu = Make.UI("PanelMenu", ui, 0, -420, 1200, 200).transform;

@@ -15,11 +15,11 @@ namespace UnityEngine {
 		public bool isPlaying { get { return playing && !paused; } }
 
 		public void Play() {
-			playing = clip != null;
+			// Without art a source still plays for a second, under its object's name.
+			playing = true;
 			paused = false;
 			played = 0f;
-			if (playing)
-				PlayerLoop.Log("sound: plays " + clip.name);
+			PlayerLoop.Log("sound: plays " + (clip != null ? clip.name : name));
 		}
 
 		public void Stop() { playing = paused = false; }
@@ -30,7 +30,7 @@ namespace UnityEngine {
 			if (!isPlaying || loop)
 				return;
 			played += Time.deltaTime;
-			if (played >= clip.length)
+			if (played >= (clip != null ? clip.length : 1f))
 				playing = false;
 		}
 	}
