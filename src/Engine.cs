@@ -11,7 +11,8 @@ public class Engine : InteractiveLayer {
 		TIME,
 		RELAX,
 		TUTORIAL,
-		MULTI_PLAYER
+		// The name Plant and Vegetable use for the timed mode.
+		MULTI_PLAYER = TIME
 	};
 	protected Text uiGameCounter;
 	protected Text uiGameScore;

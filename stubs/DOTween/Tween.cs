@@ -1,4 +1,4 @@
-// Stand-in for DOTween's (DG.Tweening) Tween, Tweener and Sequence: timelines with loops, placed frame by frame.
+// Stand-in for DOTween's (DG.Tweening) Tween, Tweener, Sequence and TweenExtensions.Kill: timelines with loops, placed frame by frame.
 using System;
 using System.Collections.Generic;
 using DG.Tweening.Core.Easing;
@@ -46,16 +46,6 @@ namespace DG.Tweening {
 
 		internal virtual void Startup() { }
 		internal abstract void Goto(int pass, double at);
-
-		/// <summary>Stops a top-level tween (with complete, first sets its end and runs OnComplete), then runs OnKill.</summary>
-		public void Kill(bool complete = false) {
-			if (!active || parent != null) return;
-			if (complete && loops >= 0) Render(Total);
-			if (!active) return;
-			active = false;
-			DOTween.tweens.Remove(this);
-			onKill?.Invoke();
-		}
 
 		public float Duration(bool includeLoops = true) {
 			return includeLoops ? (float)Total : duration;
@@ -139,6 +129,19 @@ namespace DG.Tweening {
 					if (it.tween != null && it.at < a && it.at + it.tween.Total >= b) it.tween.Render(Math.Max(b - it.at, 0));
 				}
 			}
+		}
+	}
+
+	public static class TweenExtensions {
+		/// <summary>Stops a top-level tween (with complete, first sets its end and runs OnComplete), then runs OnKill.
+		/// An extension, as in DOTween: a null tween is ignored.</summary>
+		public static void Kill(this Tween t, bool complete = false) {
+			if (t == null || !t.active || t.parent != null) return;
+			if (complete && t.loops >= 0) t.Render(t.Total);
+			if (!t.active) return;
+			t.active = false;
+			DOTween.tweens.Remove(t);
+			t.onKill?.Invoke();
 		}
 	}
 }
