@@ -4,11 +4,10 @@ using DG.Tweening;
 /// <summary>
 /// The ice-cream cannon of the impkins game. A drag that starts on the cannon aims: the cannon turns
 /// toward the finger and the trajectory points show the arc. The release shoots the ice cream so it
-/// flies through the release point flightTime seconds later: from its position P0 to the release
-/// point B the velocity is (B - P0) / flightTime - g * (flightTime + dt) / 2, with g = (0, -9.81)
-/// and dt the physics step: exact for physics that add g * dt to the velocity before each move.
-/// So a drag from the cannon onto the impkin hits it; a shot that hits nothing ends after missTime
-/// in the nope reactions and a new ice cream.
+/// flies through the release point flightTime seconds later: on the path P0 + v t + g t^2 / 2 from
+/// its position P0, the velocity toward the release point B is (B - P0) / flightTime - g *
+/// flightTime / 2, with g = (0, -9.81). So a drag from the cannon onto the impkin hits it; a shot
+/// that hits nothing ends after missTime in the nope reactions and a new ice cream.
 /// </summary>
 public class CannonScript : TouchableObject {
 	public GameObject trajectoryPointPrefab;
@@ -85,11 +84,10 @@ public class CannonScript : TouchableObject {
 
 		Vector3 start = ball.transform.position;
 		target.z = start.z;
-		float dt = Time.fixedDeltaTime;
-		Vector3 velocity = (target - start) / flightTime - new Vector3(0f, 0.5f * gravity * (flightTime + dt), 0f);
+		Vector3 velocity = (target - start) / flightTime - new Vector3(0f, 0.5f * gravity * flightTime, 0f);
 		for (int i = 0; i < trajectoryPoints.Length; i++) {
 			float t = trajectoryTime * (i + 1) / trajectoryPoints.Length;
-			trajectoryPoints[i].transform.position = start + velocity * t + new Vector3(0f, 0.5f * gravity * t * (t + dt), 0f);
+			trajectoryPoints[i].transform.position = start + velocity * t + new Vector3(0f, 0.5f * gravity * t * t, 0f);
 			trajectoryPoints[i].GetComponent<TrajectoryPoint>().SetEnabled(true);
 		}
 		return velocity;

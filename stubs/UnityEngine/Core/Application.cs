@@ -50,14 +50,11 @@ namespace UnityEngine {
 		public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public static string GetString(string key, string def = "") => Values().TryGetValue(key, out var v) ? v : def;
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static bool HasKey(string key) => Values().ContainsKey(key);
-		public static void DeleteKey(string key) { Values().Remove(key); Save(); }
 		public static void DeleteAll() { Values().Clear(); Save(); }
 	}
 
 	public static class Debug {
 		public static void Log(object message) { PlayerLoop.Log("log: " + message); }
-		public static void LogWarning(object message) { PlayerLoop.Log("warning: " + message); }
 		public static void LogError(object message) { PlayerLoop.Log("error: " + message); }
 	}
 
@@ -70,7 +67,6 @@ namespace UnityEngine {
 	public class Camera : Behaviour {
 		internal static Camera current;
 		public float orthographicSize { get; set; } = 5;
-		public bool orthographic { get; set; } = true;
 		public static Camera main {
 			get {
 				if (current) return current;
@@ -103,8 +99,8 @@ namespace UnityEngine {
 		public Texture2D texture { get; internal set; }
 		public float pixelsPerUnit => 100;
 		public Rect rect => new Rect(0, 0, texture.width, texture.height);
-		public Bounds bounds => new Bounds(Vector3.zero, new Vector3(texture.width / pixelsPerUnit, texture.height / pixelsPerUnit, 0));
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
+		public Bounds bounds => new Bounds(Vector3.zero, new Vector3(texture.width / pixelsPerUnit, texture.height / pixelsPerUnit, 0));
 	}
 	public class TextAsset : Object {
 		public string text { get; internal set; }

@@ -8,7 +8,6 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None }
 
 	public class Object {
 		[NonSerialized] internal bool destroyed, destroyQueued;
@@ -17,7 +16,6 @@ namespace UnityEngine {
 		[NonSerialized] int id = ++nextId;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
@@ -36,7 +34,6 @@ namespace UnityEngine {
 			obj.destroyQueued = true;
 			PlayerLoop.destroyQueue.Add(obj);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) obj.DestroyNow(); }
 		internal virtual void DestroyNow() { destroyed = true; }
 
 		public static void DontDestroyOnLoad(Object target) {
@@ -280,8 +277,6 @@ namespace UnityEngine {
 			}
 			return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) => all.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 
 		internal override void DestroyNow() {
 			if (destroyed) return;
@@ -370,11 +365,9 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.Start(this, routine);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Call(methodName));
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
 		public void StopCoroutine(IEnumerator routine) { PlayerLoop.Stop(this, routine); }
 		public void StopAllCoroutines() { PlayerLoop.Stop(this, null); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]

@@ -141,23 +141,17 @@ namespace UnityEngine {
 	public static class Time {
 		internal static double now;
 		public static float deltaTime => 1f / 30f;
-		public static float unscaledDeltaTime => deltaTime;
-		public static float fixedDeltaTime => deltaTime;
 		public static float time => (float)now;
-		public static float timeSinceLevelLoad => (float)(now - SceneManager.loadedAt);
 		public static int frameCount { get; internal set; }
-		public static float timeScale { get; set; } = 1;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum KeyCode { None, Escape, Space, Return, Backspace }
 
 	public struct Touch {
-		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
 		public Vector2 deltaPosition { get; internal set; }
 		public TouchPhase phase { get; internal set; }
-		public int tapCount => 1;
 	}
 
 	public static class Input {
@@ -189,7 +183,6 @@ namespace UnityEngine {
 		}
 		public static Vector3 mousePosition => last;
 		public static bool GetMouseButtonDown(int b) => b == 0 && touch?.phase == TouchPhase.Began;
-		public static bool GetMouseButtonUp(int b) => b == 0 && touch?.phase == TouchPhase.Ended;
 		public static bool GetMouseButton(int b) => b == 0 && touch != null && touch.Value.phase != TouchPhase.Ended;
 		public static bool GetKeyDown(KeyCode k) => keyDown == k && k != KeyCode.None;
 		public static float GetAxis(string axis) {

@@ -19,14 +19,12 @@ namespace UnityEngine.SceneManagement {
 		public string name { get; internal set; }
 		public int buildIndex { get; internal set; }
 		public bool isLoaded => buildIndex >= 0 && buildIndex == SceneManager.active;
-		public bool IsValid() => buildIndex >= 0;
 	}
 
 	public static class SceneManager {
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static readonly List<AsyncOperation> pending = new List<AsyncOperation>();
 		internal static int active = -1;
-		internal static double loadedAt;
 
 		/// <summary>Adds a scene in build order: its name and the method that builds its objects.</summary>
 		public static void Register(string name, Action build) { scenes.RemoveAll(s => s.name == name); scenes.Add((name, build)); }
@@ -40,7 +38,6 @@ namespace UnityEngine.SceneManagement {
 		}
 		public static Scene GetActiveScene() => Describe(active);
 		public static Scene GetSceneByName(string name) { int i = scenes.FindIndex(s => s.name == Path.GetFileName(name)); return Describe(i); }
-		public static Scene GetSceneAt(int i) => Describe(i);
 		static Scene Describe(int i) => new Scene { name = i >= 0 && i < scenes.Count ? scenes[i].name : null, buildIndex = i };
 
 		// Loads at the end of the current frame (at once between frames), as the engine does.
@@ -66,7 +63,6 @@ namespace UnityEngine.SceneManagement {
 			foreach (GameObject g in GameObject.all) if (g.transform.parent == null && !g.keep) g.DestroyNow();
 			Camera.current = null;
 			active = index;
-			loadedAt = Time.now;
 			PlayerLoop.Log("scene: " + scenes[index].name);
 			GameObject.buildingScene = true;
 			try { scenes[index].build(); }
