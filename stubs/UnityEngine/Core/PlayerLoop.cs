@@ -146,7 +146,7 @@ namespace UnityEngine {
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, Escape, Space, Return, Backspace }
+	public enum KeyCode { None, Escape }
 
 	public struct Touch {
 		public Vector2 position { get; internal set; }
