@@ -81,12 +81,4 @@ public static class Make {
 		}
 		throw new ArgumentException(target.GetType().Name + " has no field " + field);
 	}
-
-	public static T Get<T>(object target, string field) {
-		for (Type t = target.GetType(); t != null; t = t.BaseType) {
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return (T)f.GetValue(target);
-		}
-		throw new ArgumentException(target.GetType().Name + " has no field " + field);
-	}
 }
