@@ -29,10 +29,11 @@ public static class Commands {
 	}
 	static bool IsNumber(string s) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out _);
 
-	// A screen point: "X Y", or the name of an active object (its position seen through the camera).
+	// A screen point: "X Y", or the name of an active object (its position seen through the camera); a touch lands only on the screen.
 	static Vector2 Point(string[] w, int i) {
-		if (IsNumber(Arg(w, i))) return new Vector2(float.Parse(w[i], CultureInfo.InvariantCulture), float.Parse(Arg(w, i + 1), CultureInfo.InvariantCulture));
-		return ScreenPoint(Arg(w, i));
+		Vector2 p = IsNumber(Arg(w, i)) ? new Vector2(float.Parse(w[i], CultureInfo.InvariantCulture), float.Parse(Arg(w, i + 1), CultureInfo.InvariantCulture)) : ScreenPoint(Arg(w, i));
+		if (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height) throw new ArgumentException(w[i] + " is off the screen at " + p);
+		return p;
 	}
 
 	public static Vector2 ScreenPoint(string name) {

@@ -4,8 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Internet check: fetches the check address and reports whether it answered without error.
-/// The address is the PlayerPrefs string "networkCheckUrl", else the environment variable
-/// NETWORK_CHECK_URL, else defaultCheckUrl.
+/// The address is the environment variable NETWORK_CHECK_URL, else defaultCheckUrl.
 /// </summary>
 public static class NetworkHelper {
 
@@ -13,8 +12,7 @@ public static class NetworkHelper {
 
 	public static IEnumerator CheckInternetConnection(Action<bool> action){
 		string url = Environment.GetEnvironmentVariable("NETWORK_CHECK_URL");
-		url = PlayerPrefs.GetString("networkCheckUrl", string.IsNullOrEmpty(url) ? defaultCheckUrl : url);
-		WWW www = new WWW(url);
+		WWW www = new WWW(string.IsNullOrEmpty(url) ? defaultCheckUrl : url);
 		while (!www.isDone) {
 			yield return null;
 		}

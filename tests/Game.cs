@@ -25,16 +25,6 @@ public static class Game {
 
 	public static string Scene => SceneManager.GetActiveScene().name;
 
-	// Runs frames until the condition holds (network answers come in real time).
-	public static bool Until(System.Func<bool> condition, float seconds = 10) {
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (!condition() && clock.Elapsed.TotalSeconds < seconds) {
-			PlayerLoop.Step();
-			System.Threading.Thread.Sleep(1);
-		}
-		return condition();
-	}
-
 	// Answers the open parent gate as an adult (right) or a child (wrong).
 	public static void AnswerGate(bool right) {
 		ParentGate gate = GameObject.Find("ParentGate").GetComponent<ParentGate>();

@@ -15,7 +15,8 @@ public class HideAndSeekTests {
 
 	// Taps a hidden character as the player sees it (a second one of the same name is hidden too).
 	static void TapHider() {
-		Game.Run("tap " + Pool.GetChild(0).name, "wait 1.1");
+		Game.Run("wait 2");
+		Game.Run("tap " + Pool.GetChild(0).name);
 	}
 
 	[Fact]
@@ -40,10 +41,10 @@ public class HideAndSeekTests {
 	[Fact]
 	public void TimeModeFindsScoreRaiseTheLevelAndTheCountdownEndsInTheWinScreen() {
 		Load();
-		Game.Run("wait 1.1");
 		for (int i = 0; i < 3; i++) TapHider();
 		Assert.Equal("3", Score);
 		Assert.True(Game.Printed("spine HAS_Nella: nella-yes"));
+		Game.Run("wait 1.1");
 		Assert.Equal(2, Pool.childCount);
 		Game.Run("wait 70");
 		Assert.Equal("Time Out!", Counter);

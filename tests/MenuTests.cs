@@ -25,6 +25,17 @@ public class MenuTests {
 		Assert.Equal(750f, GameObject.Find("ScrollBackground").transform.localPosition.x);
 	}
 
+	[Fact]
+	public void DraggingTheMapPansItToTheFarGamesAndTheGameKeepsThePlace() {
+		Game.Load("Menu", () => { PlayerPrefs.SetInt("isShowMenu", 1); PlayerPrefs.SetInt("unlockGame", 1); });
+		Game.Run("wait 3.3");
+		Assert.Throws<ArgumentException>(() => Game.Run("tap WillowNeedsSupportButton"));
+		Game.Run("drag 1500 540 300 540", "tap WillowNeedsSupportButton", "wait 2.1");
+		Assert.Equal("WillowNeedsSupport", Game.Scene);
+		SceneManagerLoad("Menu");
+		Assert.Equal(-750f, GameObject.Find("ScrollBackground").transform.localPosition.x);
+	}
+
 	static void SceneManagerLoad(string scene) {
 		UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
 		PlayerLoop.Step();
@@ -86,7 +97,7 @@ public class MenuTests {
 	[Fact]
 	public void AnUnpaidPurchaseShowsTheErrorDialog() {
 		Buy(false);
-		Assert.True(Game.Until(() => Game.Active("AlertDialog(Clone)")));
+		Game.Run("wait 2");
 		Assert.Equal("Something went wrong. Please try again later.", GameObject.Find("Message").GetComponent<Text>().text);
 		Assert.Equal(0, PlayerPrefs.GetInt("unlockGame"));
 		Assert.True(Game.Active("Lock"));
@@ -95,8 +106,8 @@ public class MenuTests {
 	[Fact]
 	public void ABoughtGameUnlocksTheMapAndClosesTheOffer() {
 		Buy(true);
-		Assert.True(Game.Until(() => PlayerPrefs.GetInt("unlockGame") == 1));
-		Game.Run("wait 0.6");
+		Game.Run("wait 2");
+		Assert.Equal(1, PlayerPrefs.GetInt("unlockGame"));
 		Assert.False(Game.Active("OfferScreen") || Game.Active("Unlock"));
 		Assert.Equal(0f, GameObject.Find("Lock").GetComponent<Image>().color.a);
 		Assert.Equal(2.99, mixpanel.Mixpanel.tracked.Single(e => e.name == "In App Purchase").properties["Total Revenue"]);
@@ -126,12 +137,10 @@ public class MenuTests {
 		Game.Run("click Settings");
 		Game.AnswerGate(true);
 		Environment.SetEnvironmentVariable("NETWORK_CHECK_URL", Net.Url(false));
-		Game.Run("click RestorePurchases");
-		Assert.True(Game.Until(() => Game.Active("AlertDialog(Clone)")));
-		Game.Run("click OK");
+		Game.Run("click RestorePurchases", "wait 2", "click OK");
 		Environment.SetEnvironmentVariable("NETWORK_CHECK_URL", Net.Url(true));
-		Game.Run("click RestorePurchases");
-		Assert.True(Game.Until(() => Game.Printed("RestorePurchases FAIL. Not supported on this platform")));
+		Game.Run("click RestorePurchases", "wait 2");
+		Assert.True(Game.Printed("RestorePurchases FAIL. Not supported on this platform"));
 		Assert.False(Game.Active("AlertDialog(Clone)"));
 	}
 

@@ -71,11 +71,10 @@ public class TitleTests {
 	public void RateUsOpensTheStoreOnlyWithAConnection() {
 		OpenParentsPage();
 		Environment.SetEnvironmentVariable("NETWORK_CHECK_URL", Net.Url(true));
-		Game.Run("click RateUs");
-		Assert.True(Game.Until(() => Game.Printed("open url: https://play.google.com/store/apps/details")));
-		Environment.SetEnvironmentVariable("NETWORK_CHECK_URL", Net.Url(false));
-		Game.Run("click RateUs");
-		Assert.True(Game.Until(() => Game.Active("AlertDialog(Clone)")));
+		Game.Run("click RateUs", "wait 2");
+		Assert.True(Game.Printed("open url: https://play.google.com/store/apps/details"));
+		Environment.SetEnvironmentVariable("NETWORK_CHECK_URL", "not-a-url");
+		Game.Run("click RateUs", "wait 2");
 		Assert.Equal("No Internet connection. Please connect and try again.", GameObject.Find("Message").GetComponent<Text>().text);
 		Game.Run("click OK");
 		Assert.False(Game.Active("AlertDialog(Clone)"));

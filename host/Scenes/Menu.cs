@@ -10,8 +10,11 @@ public static class MenuScene {
 		Common.Managers();
 		var menu = Make.Obj("Menu", null, typeof(Menu)).GetComponent<Menu>();
 		Transform canvas = Make.Canvas("Canvas").transform;
-		Transform scroll = Make.Image("ScrollBackground", canvas, 0, 0, 3400, 1080).transform;
-		Transform main = Make.UI("MainPanel", scroll, 0, 0, 3400, 1080).transform;
+		// The map is a sideways scroll view; Menu keeps ScrollBackground's x as the player's place on it.
+		ScrollRect map = Make.UI("MapView", canvas, 0, 0, 1920, 1080, typeof(ScrollRect)).GetComponent<ScrollRect>();
+		Transform scroll = Make.Image("ScrollBackground", map.transform, 0, 0, 3500, 1080).transform;
+		map.content = (RectTransform)scroll;
+		Transform main = Make.UI("MainPanel", scroll, 0, 0, 3500, 1080).transform;
 		GameButton("HideAndSeekButton", main, menu.HideAndSeekCallback, -1200, 0, false);
 		GameButton("BirdsGetLostButton", main, menu.BirdsGetLost, -600, 100, true);
 		GameButton("ImpkinsGetHungryButton", main, menu.ImpkinGetHungryCallback, 0, -100, true);

@@ -141,15 +141,22 @@ namespace UnityEngine {
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
 	}
 
-	// Files (file:// or a path) are read at once; http(s) is fetched in the background and waited for by `yield return`.
+	// Files (file:// or a path) are read at once; http(s) is fetched in the background, and while it is
+	// pending each frame lasts up to its real 1/30 s so that the answer arrives as time passes. A failure is reported in `error`.
 	public class WWW : CustomYieldInstruction, IDisposable {
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		internal static readonly List<Task> pending = new List<Task>();
 		readonly Task<string> task;
 		public string url { get; }
 		public WWW(string url) {
 			this.url = url;
-			if (url.StartsWith("http://") || url.StartsWith("https://")) task = http.GetStringAsync(url);
-			else task = Task.FromResult(File.ReadAllText(url.StartsWith("file://") ? url.Substring(7) : url));
+			if (url.StartsWith("http://") || url.StartsWith("https://")) pending.Add(task = http.GetStringAsync(url));
+			else try { task = Task.FromResult(File.ReadAllText(url.StartsWith("file://") ? url.Substring(7) : url)); }
+			catch (Exception e) { task = Task.FromException<string>(e); }
+		}
+		internal static void AwaitPending() {
+			pending.RemoveAll(t => t.IsCompleted);
+			if (pending.Count > 0) Task.WaitAny(pending.ToArray(), TimeSpan.FromSeconds(Time.deltaTime));
 		}
 		public bool isDone => task.IsCompleted;
 		public override bool keepWaiting => !task.IsCompleted;

@@ -26,7 +26,7 @@ namespace UnityEngine {
 		public static void Reset() {
 			foreach (GameObject g in GameObject.all) if (g.transform.parent == null) g.DestroyNow();
 			destroyQueue.Clear(); routines.Clear(); timers.Clear(); printed.Clear(); errors.Clear();
-			Input.Clear(); SceneManager.Clear(); Camera.current = null;
+			Input.Clear(); SceneManager.Clear(); Camera.current = null; WWW.pending.Clear();
 			Time.now = 0; Time.frameCount = 0; quit = false;
 			Random.rng = new System.Random(1);
 			reset?.Invoke();
@@ -38,6 +38,7 @@ namespace UnityEngine {
 		}
 
 		public static void Step() {
+			WWW.AwaitPending();
 			inFrame = true;
 			Time.frameCount++;
 			Time.now += Time.deltaTime;
