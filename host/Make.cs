@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -71,14 +70,5 @@ public static class Make {
 		GameObject go = Resources.MakePrefab(UI(name, null, 0, 0, w, h));
 		foreach (Type t in components) go.AddComponent(t);
 		return go;
-	}
-
-	// Sets a field the inspector would show, public or serialized private.
-	public static void Set(object target, string field, object value) {
-		for (Type t = target.GetType(); t != null; t = t.BaseType) {
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new ArgumentException(target.GetType().Name + " has no field " + field);
 	}
 }

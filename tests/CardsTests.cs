@@ -18,33 +18,50 @@ public class CardsTests {
 		});
 	}
 
-	static void Tap(Component c) {
+	static string TapAt(Component c) {
 		Vector3 p = Camera.main.WorldToScreenPoint(c.transform.position);
-		Game.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x, p.y), "wait 0.6");
+		return string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x, p.y);
 	}
+
+	static void Tap(Component c) => Game.Run(TapAt(c), "wait 0.6");
 
 	static string Sprite(Component c) => c.GetComponent<Image>().sprite.name;
 
+	// From the map, a timed hide-and-seek round: hiders found until the Score shows the points, then the countdown ends it.
+	static void PlayRound(int points, int basic = 2, int paid = 0) {
+		HideAndSeek.isFirstTimePlay = ShapeObjectsAreMixed.isFirstTimePlay = false;
+		Load("Menu", basic, paid: paid);
+		Game.Run("click HideAndSeekButton", "wait 2.1");
+		Text score = GameObject.Find("Score").GetComponent<Text>();
+		while (score.text != points.ToString()) {
+			Game.Run("wait 2");
+			foreach (Transform hider in GameObject.Find("CharactersPool").transform.Cast<Transform>().ToList())
+				if (score.text != points.ToString()) Game.Run(TapAt(hider));
+		}
+		Game.Run("wait 75");
+	}
+
+	// A free player with 3 basic cards fills the heart but gets no card; NextGame leaves only when paid.
 	[Theory]
-	[InlineData(25, 0, 1)]
-	[InlineData(45, 1, 2)]
-	public void ARoundChargesTheHeartAndShowsACardPer20Points(int points, int paid, int cards) {
-		HideAndSeek.isFirstTimePlay = false;
-		Engine.actualGameMode = Engine.GameMode.TIME;
-		Load("HideAndSeek", paid: paid);
-		// The round's finds, then its countdown ends it.
-		Make.Set(HideAndSeek.sharedIstance(), "score", points);
-		Game.Run("wait 79");
+	[InlineData(25, 0, 2, 1)]
+	[InlineData(45, 1, 2, 2)]
+	[InlineData(25, 0, 3, 0)]
+	public void ARoundChargesTheHeartAndShowsACardPer20Points(int points, int paid, int basic, int cards) {
+		PlayRound(points, basic, paid);
 		Assert.Equal(5, PlayerPrefs.GetInt("Score"));
 		Assert.Equal("0", GameObject.Find("Score").GetComponent<Text>().text);
-		Assert.Equal(2 + cards, PlayerPrefs.GetInt("basicCardsUnlocked"));
+		Assert.Equal(basic + cards, PlayerPrefs.GetInt("basicCardsUnlocked"));
 		Transform places = GameObject.Find("CardsContainer").transform;
-		Assert.Equal(cards, places.childCount);
-		for (int i = 0; i < cards; i++)
-			Assert.Equal("Cards/basic-cards/card_" + (3 + i), Sprite(places.GetChild(i)));
+		Assert.Equal(points / 20, places.childCount);
+		for (int i = 0; i < places.childCount; i++)
+			Assert.Equal(i < cards ? "Cards/basic-cards/card_" + (basic + 1 + i) : "Cards/memory-cardback", Sprite(places.GetChild(i)));
 		Assert.True(Game.Active("Reward") && Game.Active("PlayAgain"));
-		Game.Run("click Reward", "wait 2.5");
-		Assert.Equal("MemoryCollector", Game.Scene);
+		Game.Run("click NextGame", "wait 2.5");
+		Assert.Equal(paid == 1 ? "BirdsGetLost" : "HideAndSeek", Game.Scene);
+		if (paid == 0) {
+			Game.Run("click Reward", "wait 2.5");
+			Assert.Equal("MemoryCollector", Game.Scene);
+		}
 		Assert.Empty(PlayerLoop.errors);
 	}
 
@@ -104,6 +121,29 @@ public class CardsTests {
 		Assert.Empty(PlayerLoop.errors);
 	}
 
+	// Cards neither silver nor gold that show their face.
+	static Card[] Faces() => GameObject.Find("CardsPool").GetComponentsInChildren<Card>().Where(c => !c.isSilver && !c.isGold && Sprite(c) != "Cards/memory-cardback").ToArray();
+
+	[Fact]
+	public void ASilverPairShowsACardWithItsTwinAndAGoldPairShowsEveryCardAWhile() {
+		Load("MemoryCollector", basic: 9, silver: 1, gold: 1);
+		Game.Run("click Deck", "click Level3", "wait 1");
+		Card[] cards = GameObject.Find("CardsPool").GetComponentsInChildren<Card>();
+		foreach (Card card in cards.Where(c => c.isSilver)) Tap(card);
+		Game.Run("wait 0.8");
+		Card[] shown = Faces();
+		Assert.Equal(2, shown.Length);
+		Assert.Equal(shown[0].index, shown[1].index);
+		Game.Run("wait 2.5");
+		Assert.Empty(Faces());
+		foreach (Card card in cards.Where(c => c.isGold)) Tap(card);
+		Game.Run("wait 0.8");
+		Assert.Equal(14, Faces().Length);
+		Game.Run("wait 4");
+		Assert.Empty(Faces());
+		Assert.Equal("2", GameObject.Find("Score").GetComponent<Text>().text);
+	}
+
 	[Fact]
 	public void UnlocksGoBasicInOrderToTenThenSpillIntoTheNextTierAndEndEmpty() {
 		Load("MemoryCollector");
@@ -117,11 +157,7 @@ public class CardsTests {
 
 	[Fact]
 	public void BelowThreeBasicCardsARoundWithoutAFullHeartKeepsTheRewardButtonHidden() {
-		HideAndSeek.isFirstTimePlay = false;
-		Engine.actualGameMode = Engine.GameMode.TIME;
-		Load("HideAndSeek");
-		Make.Set(HideAndSeek.sharedIstance(), "score", 15);
-		Game.Run("wait 75");
+		PlayRound(15);
 		Assert.True(Game.Active("PlayAgain"));
 		Assert.False(Game.Active("Reward"));
 		Assert.Equal(15, PlayerPrefs.GetInt("Score"));
