@@ -57,7 +57,7 @@ public class Bush : MonoBehaviour {
     {
         var col = GetComponent<PolygonCollider2D>();
 
-        var mousePosition = Input.mousePosition;
+        Vector3 mousePosition = Input.touches[0].position;
         mousePosition.z = 10;
         // z = 10 is the camera distance at which the tap is mapped into the world.
         var worldMousePosition = Camera.main.ScreenToWorldPoint(mousePosition);
@@ -70,6 +70,8 @@ public class Bush : MonoBehaviour {
 
             if (life < 0)
             {
+                // No more taps while it fades out.
+                enabled = false;
                 var sequence = DOTween.Sequence();
                 sequence.Append(GetComponent<SpriteRenderer>().DOFade(0, 1).SetEase(Ease.InSine));
                 sequence.AppendCallback(() =>

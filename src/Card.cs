@@ -127,7 +127,7 @@ public class Card : TouchableObject {
         SoundManager.sharedInstance.PlayFromContainerSounds("rs_flipcard", false);
 
         Rotate().OnComplete(delegate {
-            SetTouchEnabled(true);
+            SetTouchEnabled(false);
             Memory.sharedIstance().activate();
             FadeOut();
         });

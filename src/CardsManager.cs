@@ -65,8 +65,9 @@ public class CardsManager : MonoBehaviour {
 	}
 
 	static string UnlockBasicCard(){
-		// When a tier is full, the unlock spills over to the next tier, basic to silver to gold.
-		// An empty string means every card is already unlocked.
+		// When a tier is full, the unlock spills over to the next tier, basic to silver to gold,
+		// and a full gold tier to a basic or silver card still locked. An empty string means
+		// every card is already unlocked.
 		if (basicCardsUnlocked < numBasicCards) {
 			basicCardsUnlocked += 1;
 			PlayerPrefs.SetInt ("card_" + basicCardsUnlocked.ToString(), 1);
@@ -100,6 +101,8 @@ public class CardsManager : MonoBehaviour {
 			return "Cards/gold-cards/card_g" + (goldCardsUnlocked);
 		}
 
+		if (basicCardsUnlocked < numBasicCards) return UnlockBasicCard ();
+		if (silverCardsUnlocked < numSilverCards) return UnlockSilverCard ();
 		return string.Empty;		
 	}
 

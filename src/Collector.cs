@@ -160,6 +160,7 @@ public class Collector : MonoBehaviour
         // Android back button
         if( Input.GetKeyDown(KeyCode.Escape) )
         {
+            DOTween.KillAll();
             GameObject loadingScreen = Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
             StartCoroutine(loadingScreen.GetComponent<SceneLoader>().LoadScene("Menu/Menu"));
         }

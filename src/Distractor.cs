@@ -74,7 +74,7 @@ public class Distractor : MonoBehaviour
 
         foreach(SkeletonAnimationManager animChar in animationChars)
         {
-            animChar.transform.position = infoList[0].GetSpawnPosition();
+            animChar.GetComponent<RectTransform>().anchoredPosition3D = infoList[0].GetSpawnPosition();
         }
 
         gameObject.SetActive(false);

@@ -157,6 +157,7 @@ public class Engine : InteractiveLayer {
 		
 	}
 	protected virtual void PlayAgain(){
+		actualLevel = 0;
 		if((winScreen.activeSelf))
 		   winScreen.GetComponentInChildren<Heart>().ResetWinScreenCardStatus ();
 		panelMenu.SetActive(false);

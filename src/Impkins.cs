@@ -261,8 +261,8 @@ public class Impkins : MonoBehaviour
                     isMoving = false;
 
                     // Restarts only if a Life was ever started, which keeps it stopped when none
-                    // ran.
-                    if (life != null) { life = StartCoroutine (Life()); }
+                    // ran; the spawn's Life, started after its first move, is stopped first.
+                    if (life != null) { StopCoroutine(life); life = StartCoroutine (Life()); }
                 }            
             });
         } else if (endGame && ImpkinsGHungry.sharedIstance().isActive()) {

@@ -269,9 +269,8 @@ public class Memory : MemoryEngine
             cardsInTheGrid[0].ShowCard(1);
             for (int i = 1; i < cardsInTheGrid.Length; i++)
             {
-                // Matches on index only, so a basic and a silver card that share a number can be
-                // shown as a pair.
-                if (cardsInTheGrid[i].index == cardsInTheGrid[0].index)
+                // Matches index and kind, as CheckMove does, so only the card's real twin is shown.
+                if (cardsInTheGrid[i].index == cardsInTheGrid[0].index && cardsInTheGrid[i].isSilver == cardsInTheGrid[0].isSilver && cardsInTheGrid[i].isGold == cardsInTheGrid[0].isGold)
                 {
                     cardsInTheGrid[i].ShowCard(1);
                     break;

@@ -216,8 +216,7 @@ public class Menu : MonoBehaviour, ParentGateDelegate {
 	public void HideAndSeekCallback ()
 	{
 		GameButtonCallback (Game.HIDEANDSEEK, false);
-		// The first-play check reads ShapeObjectsAreMixed, not a hide-and-seek flag.
-		if (ShapeObjectsAreMixed.isFirstTimePlay){
+		if (HideAndSeek.isFirstTimePlay){
 			Engine.actualGameMode = Engine.GameMode.TUTORIAL;
 		}
 	}

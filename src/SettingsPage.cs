@@ -48,9 +48,8 @@ public class SettingsPage : MonoBehaviour {
 			MusicManager.sharedInstance.UnPause ();
 		}
 		Value musicSettingUpdatedProperty = new Value ();
-		// After the flip, the tracked value is the negation of the new setting, which is the state
-		// before the toggle. The same holds for the sound and training events.
-		musicSettingUpdatedProperty ["Music On"] = !AppSettings.IsMusicOn ();
+		// The tracked value is the new setting; the same holds for the sound and training events.
+		musicSettingUpdatedProperty ["Music On"] = AppSettings.IsMusicOn ();
 		Mixpanel.Track ("Music Setting Updated", musicSettingUpdatedProperty);
 	}
 
@@ -58,7 +57,7 @@ public class SettingsPage : MonoBehaviour {
 	{
 		AppSettings.SetSoundOn (!AppSettings.IsSoundOn ());
 		Value soundSettingUpdatedProperty = new Value ();
-		soundSettingUpdatedProperty ["Sounds On"] = !AppSettings.IsSoundOn ();
+		soundSettingUpdatedProperty ["Sounds On"] = AppSettings.IsSoundOn ();
 		Mixpanel.Track ("Sounds Setting Updated", soundSettingUpdatedProperty);
 	}
 
@@ -66,7 +65,7 @@ public class SettingsPage : MonoBehaviour {
 	{
 		AppSettings.SetTrainingModeOn (!AppSettings.IsTrainingModeOn ());
 		Value trainingSettingUpdatedProperty = new Value ();
-		trainingSettingUpdatedProperty ["Training Mode On"] = !AppSettings.IsTrainingModeOn ();
+		trainingSettingUpdatedProperty ["Training Mode On"] = AppSettings.IsTrainingModeOn ();
 		Mixpanel.Track ("Training Mode Updated", trainingSettingUpdatedProperty);
 
 	}

@@ -19,6 +19,8 @@ public class TimeBar : MonoBehaviour
     {
 
         DOTween.Kill("blinking");
+        // The last bar's slide and colour steps stop too, so they don't reach the new bar.
+        DOTween.Kill(this);
 
         Color barColor;
 
@@ -31,9 +33,9 @@ public class TimeBar : MonoBehaviour
 
         rectTransform.anchoredPosition3D = new Vector3(0, rectTransform.anchoredPosition3D.y, 0);
 
-        rectTransform.DOAnchorPosX(-rectTransform.rect.width * 0.98f, time).SetEase(Ease.Linear);
+        rectTransform.DOAnchorPosX(-rectTransform.rect.width * 0.98f, time).SetEase(Ease.Linear).SetId(this);
 
-        Sequence s = DOTween.Sequence();
+        Sequence s = DOTween.Sequence().SetId(this);
 
         s.AppendInterval(time * 0.5f);
         s.AppendCallback(() =>
@@ -43,7 +45,7 @@ public class TimeBar : MonoBehaviour
 
         });
 
-        Sequence s2 = DOTween.Sequence();
+        Sequence s2 = DOTween.Sequence().SetId(this);
         s2.AppendInterval(time * 0.75f);
         s2.AppendCallback(() =>
         {

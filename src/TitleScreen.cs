@@ -72,7 +72,8 @@ public class TitleScreen : TouchableObject, ParentGateDelegate
 
 	public void PlayVideo()
 	{
-		if (!this.nellaVideoPlayer.isPlaying)
+		// lockQuit is set once the intro has started, so a second press does nothing.
+		if (!this.nellaVideoPlayer.isPlaying && !this.lockQuit)
 		{
 			GameObject.Find("ParticleHearth").GetComponent<ParticleSystem>().Stop();
 			GameObject.Find("ParticleHearth").SetActive(false);

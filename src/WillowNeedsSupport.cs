@@ -20,7 +20,7 @@ public class WillowNeedsSupport : Engine
         DRAG, POTION, SECOND_DRAG
     }
     [HideInInspector]
-    public TutorialStep tutorialStep = TutorialStep.POTION;
+    public TutorialStep tutorialStep = TutorialStep.DRAG;
     
     /// <summary>
     /// One difficulty step: number of pots, level timer (-1 in relax and tutorial), grow time and
@@ -120,7 +120,7 @@ public class WillowNeedsSupport : Engine
         tutorialHand = GameObject.Find("TutorialHand");
 
         UpdateBackground();
-        // Moves from the default POTION to SECOND_DRAG before any step runs.
+        // Moves from the default DRAG to POTION before any step runs.
         tutorialStep++;
 
         // needed to avoid good/bad sprite on the screen change

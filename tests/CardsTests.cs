@@ -149,6 +149,10 @@ public class CardsTests {
 		Load("MemoryCollector");
 		for (int i = 3; i <= 10; i++)
 			Assert.Equal("Cards/basic-cards/card_" + i, CardsManager.UnlockNextCard());
+		// With silver and gold full, every roll still gives the next basic card.
+		Load("MemoryCollector", basic: 20, silver: 11, gold: 6);
+		for (int i = 21; i <= 27; i++)
+			Assert.Equal("Cards/basic-cards/card_" + i, CardsManager.UnlockNextCard());
 		Load("MemoryCollector", basic: 27, silver: 11, gold: 5);
 		Assert.Equal("Cards/gold-cards/card_g6", CardsManager.UnlockNextCard());
 		Assert.True(CardsManager.isAllCardsUnlocked());

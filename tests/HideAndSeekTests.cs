@@ -22,11 +22,15 @@ public class HideAndSeekTests {
 	[Fact]
 	public void FromTheMenuTheTutorialFindLeadsIntoTimeMode() {
 		HideAndSeek.isFirstTimePlay = true;
+		// The shapes game's tutorial is over; hide and seek's first play still starts as a tutorial.
+		ShapeObjectsAreMixed.isFirstTimePlay = false;
+		Engine.actualGameMode = Engine.GameMode.TIME;
 		CharInfo.charInfoIndex = 0;
 		Game.Load("Menu");
 		Game.Run("wait 4", "click HideAndSeekButton", "wait 3");
 		Assert.Equal("HideAndSeek", Game.Scene);
 		Assert.Equal(Engine.GameMode.TUTORIAL, Engine.actualGameMode);
+		Assert.True(Game.Printed("Minigame Start {\"Game Title\": \"hide and seek\", \"Source\": \"map\", \"Mode\": \"tutorial\"}"));
 		Game.Run("wait 1.3", "tap 1274 150");
 		Assert.True(Game.Printed("plays ws_gainpoints") && Game.Active("PointsImage(Clone)"));
 		Game.Run("wait 2.5");

@@ -8,8 +8,6 @@ public static class WillowScene {
 		Common.GameUI();
 		var game = Make.Obj("WillowNeedsSupport", null, typeof(WillowNeedsSupport)).GetComponent<WillowNeedsSupport>();
 		game.plantPrefab = Pot();
-		// The value saved in the scene: Start steps it on to the watering step.
-		game.tutorialStep = WillowNeedsSupport.TutorialStep.DRAG;
 
 		Transform canvas = Make.Canvas("BackgroundCanvas").transform;
 		Make.Image("Background", canvas, 0, 0, 1920, 1080);
