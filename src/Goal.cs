@@ -8,10 +8,10 @@ public class Goal : MonoBehaviour {
 	public int index;
 
 	public void GoalFadeOut() {
-		Sequence scale = DOTween.Sequence ();
-		scale.Append (GetComponent<SpriteRenderer> ().DOFade (0.0f, 0.5f).SetEase (Ease.OutSine));
+		Sequence fadeOut = DOTween.Sequence ();
+		fadeOut.Append (GetComponent<SpriteRenderer> ().DOFade (0.0f, 0.5f).SetEase (Ease.OutSine));
 		// Blendable, so it adds to other scale tweens; z stays unchanged.
-		scale.Join (transform.DOBlendableScaleBy (new Vector3(1,1,0), 0.5f));
+		fadeOut.Join (transform.DOBlendableScaleBy (new Vector3(1,1,0), 0.5f));
 	}
 
 	public void GoalFadeIn() {

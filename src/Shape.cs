@@ -38,8 +38,7 @@ public class Shape : TouchableObject {
 	private IEnumerator Shine() {
 		while (true) {
 			// Integer overload: waits 3, 4 or 5 whole seconds.
-			float time = UnityEngine.Random.Range (3, 6);
-			yield return new WaitForSeconds (time);
+			yield return new WaitForSeconds (UnityEngine.Random.Range (3, 6));
 			float shinePos = 0;
 			// Sweeps _ShineLocation from 0 to 1 in one second; shinePos is only read as the start
 			// value.
@@ -51,9 +50,9 @@ public class Shape : TouchableObject {
 		if (!ShapeObjectsAreMixed.sharedIstance ().isActive ()) {
 			return false;
 		}
-		Vector3 screenPos = Camera.main.ScreenToWorldPoint (touchPosition);
+		Vector3 worldPos = Camera.main.ScreenToWorldPoint (touchPosition);
 		// Accept only when the collider found at the touch point is this shape's own.
-		if (GetComponent<Collider2D>() == Physics2D.OverlapPoint (new Vector2 (screenPos.x, screenPos.y))) {
+		if (GetComponent<Collider2D>() == Physics2D.OverlapPoint (new Vector2 (worldPos.x, worldPos.y))) {
 			// Static so physics no longer moves the shape while it is held.
 			GetComponent<Rigidbody2D> ().bodyType = RigidbodyType2D.Static;
 			kill.Kill ();
