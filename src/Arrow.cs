@@ -21,29 +21,28 @@ public class Arrow : MonoBehaviour {
 	}
 
 	public void MoveArrow(Vector3 destination) {
-		Vector2 snowAngle = destination - transform.position;
+		Vector2 moveOffset = destination - transform.position;
 
-		snowAngle.Normalize();
-		snowAngle *= Vector2.Distance(transform.position, destination);
+		moveOffset.Normalize();
+		moveOffset *= Vector2.Distance(transform.position, destination);
 		// Stops short of the destination by 80% of the collider width on x, so the tip lands at
 		// the target instead of the centre.
-		snowAngle.x -= GetComponent<Collider2D>().bounds.size.x *0.8f;
+		moveOffset.x -= GetComponent<Collider2D>().bounds.size.x *0.8f;
 		
-		var from = destination - transform.position;
-		from.Normalize();
-		var angle = Mathf.Atan2(from.y, from.x) * Mathf.Rad2Deg;
+		var direction = destination - transform.position;
+		direction.Normalize();
+		var angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 		// Only a fifth of the true heading angle is applied, giving a slight tilt rather than
 		// pointing straight at the target.
 		transform.DORotate(Quaternion.Euler(0, 0, angle*0.2f).eulerAngles, 1f).SetEase(Ease.OutSine);
 		// Duration scales with x distance: a 5-unit offset takes 0.5 s. A leftward or zero offset
 		// gives a zero or negative duration.
-		transform.DOBlendableMoveBy(snowAngle, snowAngle.x/10f).SetEase(Ease.Linear).OnComplete(
+		transform.DOBlendableMoveBy(moveOffset, moveOffset.x/10f).SetEase(Ease.Linear).OnComplete(
 			() => {
 				// Kills the rotation tween too, so the wobble below starts from a settled
 				// transform.
 				transform.DOKill();
-				var scale = transform.localScale.x* 0.90f;
-				transform.DOScaleX(scale, 0.2f).SetEase(Ease.OutSine).SetLoops(2, LoopType.Yoyo);
+				transform.DOScaleX(transform.localScale.x* 0.90f, 0.2f).SetEase(Ease.OutSine).SetLoops(2, LoopType.Yoyo);
 				SoundManager.sharedInstance.PlayFromContainerSounds("bgl_arrowsuction", false);
 			}
 		);

@@ -40,12 +40,12 @@ public class Bird : MonoBehaviour {
 				transform.DOScale(scale, 0.5f);
 			}
 		);
-		Vector2 destination = housePosition - transform.position;
-		destination.Normalize();
+		Vector2 moveOffset = housePosition - transform.position;
+		moveOffset.Normalize();
 		// Normalising then multiplying by distance gives the same vector as the raw difference; z
 		// is dropped.
-		destination *= Vector2.Distance(transform.position, housePosition);
-		transform.DOBlendableMoveBy(destination, 2);
+		moveOffset *= Vector2.Distance(transform.position, housePosition);
+		transform.DOBlendableMoveBy(moveOffset, 2);
 
 		var sequence = DOTween.Sequence();
 		sequence.AppendInterval(1);

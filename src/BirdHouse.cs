@@ -56,11 +56,11 @@ public class BirdHouse : TouchableObject {
 	}
 
 	private void HandleClick() {
-		Vector3 a = Input.mousePosition;
+		Vector3 mousePosition = Input.mousePosition;
 		// z is set before ScreenToWorldPoint, so the point is projected 10 units in front of the
 		// camera.
-		a.z = 10f;
-		if (boxCollider.bounds.Contains(Camera.main.ScreenToWorldPoint(a))) {
+		mousePosition.z = 10f;
+		if (boxCollider.bounds.Contains(Camera.main.ScreenToWorldPoint(mousePosition))) {
 			BirdsGetLost.sharedIstance().CheckHouse(this);
 		}
 		// Runs on any click, not only one inside this house, whenever this is the tutorial's right
@@ -93,10 +93,10 @@ public class BirdHouse : TouchableObject {
 
 	private void HandleTouch() {
 		// Reads touch 0 directly, so it requires at least one active touch.
-		Vector3 a = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-		a.z = 10f;
+		Vector3 worldPosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+		worldPosition.z = 10f;
 
-		Vector2 worldPos2D = new Vector2(a.x, a.y);
+		Vector2 worldPos2D = new Vector2(worldPosition.x, worldPosition.y);
 
 		if (boxCollider.OverlapPoint(worldPos2D)) {
 			BirdsGetLost.sharedIstance().CheckHouse(this);

@@ -147,12 +147,12 @@ public class BirdsGetLost : Engine {
 		_houses = new BirdHouse[2];
 
 
-		HouseInterior.HouseColors bird1 = HouseInterior.HouseColors.ORANGE;
-		GameObject mPole = (GameObject) Instantiate(house, base.transform.parent);
-		_houses[0] = mPole.GetComponentInChildren<BirdHouse>();
+		HouseInterior.HouseColors birdColor = HouseInterior.HouseColors.ORANGE;
+		GameObject rightPole = Instantiate(house, base.transform.parent);
+		_houses[0] = rightPole.GetComponentInChildren<BirdHouse>();
 
-		GameObject pPole = (GameObject) Instantiate(house, base.transform.parent);
-		_houses[1] = pPole.GetComponentInChildren<BirdHouse>();
+		GameObject wrongPole = Instantiate(house, base.transform.parent);
+		_houses[1] = wrongPole.GetComponentInChildren<BirdHouse>();
 		
 
 		// Splits the height into equal bands. With 2 houses the poles sit at 1/3 and 2/3 of the
@@ -160,25 +160,24 @@ public class BirdsGetLost : Engine {
 		height += Screen.height / (nextLvl.GetHouse() + 1f);
 		float width = (Screen.width * 0.9f);
 		Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(width, height, 10));
-		mPole.transform.position = position;
+		rightPole.transform.position = position;
 
 		height += Screen.height / (nextLvl.GetHouse() + 1f);
 		width = (Screen.width * 0.75f);
 		position = Camera.main.ScreenToWorldPoint(new Vector3(width, height, 10));
-		pPole.transform.position = position;
+		wrongPole.transform.position = position;
 
 
-		_houses[0].SetColorHouse(bird1);
+		_houses[0].SetColorHouse(birdColor);
 		_houses[0].isRightHouse = true;
 
-		GameObject bird = Instantiate(birds[(int) bird1], base.transform.parent);	
+		GameObject bird = Instantiate(birds[(int) birdColor], base.transform.parent);	
 		Vector3 birdPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.25f, Screen.height * 0.8f, 10));
 		bird.transform.position = birdPosition;
 
 		_bird = bird.GetComponent<Bird>();
 
-		HouseInterior.HouseColors pole = HouseInterior.HouseColors.CYAN;
-		_houses[1].SetColorHouse(pole);
+		_houses[1].SetColorHouse(HouseInterior.HouseColors.CYAN);
 		_houses[1].isRightHouse = false;
 
 
@@ -218,11 +217,11 @@ public class BirdsGetLost : Engine {
 
 		// Drawn first from a full palette, so the list index equals the enum value. birds must
 		// follow HouseColors order, because selectedColorIndex indexes it.
-		HouseInterior.HouseColors birdHouse = GetPreSetColorBirdHouse();
+		HouseInterior.HouseColors birdColor = GetPreSetColorBirdHouse();
 
 		for (int i = 0; i < nextLvl.GetHouse(); i++)
 		{
-			GameObject pole = (GameObject)Instantiate(house, base.transform.parent);
+			GameObject pole = Instantiate(house, base.transform.parent);
 			// Later poles sort above earlier ones, since each sits higher and further right.
 			pole.GetComponent<SpriteRenderer>().sortingOrder = 3 + i;
 			_houses[i] = pole.GetComponentInChildren<BirdHouse>();
@@ -264,18 +263,18 @@ public class BirdsGetLost : Engine {
 
 		// The bird's colour overwrites a random house, so exactly one house matches.
 		int index = Random.Range(0, _houses.Length);
-		_houses[index].SetColorHouse(birdHouse);
+		_houses[index].SetColorHouse(birdColor);
 		_houses[index].isRightHouse = true;
 
 		Vector3 birdPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.3f, Screen.height * 0.65f, 10));
 		SoundManager.sharedInstance.PlayFromContainerSounds("bgl_birdappear");
-		GameObject smoke = (GameObject)Instantiate(Resources.Load("Smoke", typeof(GameObject)), birdPosition, Quaternion.identity) as GameObject;
+		GameObject smoke = (GameObject)Instantiate(Resources.Load("Smoke", typeof(GameObject)), birdPosition, Quaternion.identity);
 
 		// _bird is assigned 0.2 s later. StartCountDown only reads it after the start time, which
 		// is at least 2.5 s.
 		StartCoroutine(WaitAndDo(0.2f, () =>
 		{
-			GameObject g = (GameObject)Instantiate(birds[selectedColorIndex], this.transform.parent);
+			GameObject g = Instantiate(birds[selectedColorIndex], this.transform.parent);
 			g.transform.position = birdPosition;
 
 			_bird = g.GetComponent<Bird>();
