@@ -123,7 +123,7 @@ public class Impkins : MonoBehaviour
     {
         // Tweens every slot's alpha on its own; value 0 hides and 1 shows the skeleton.
         foreach (Slot slot in impkinAnim.skeleton.slots)
-            DOTween.To(set => slot.a = set, slot.a, value, time);
+            DOTween.To(x => slot.a = x, slot.a, value, time);
     }
 
     private void OnCollisionEnter(Collision coll)
@@ -281,8 +281,8 @@ public class Impkins : MonoBehaviour
     /// Values set here are read by Start, which runs on the next frame.
     /// </summary>
     public static Impkins Create(GameObject prefabz,bool isStatic,int waitTime) {
-        GameObject spine = (GameObject)Instantiate(prefabz);
-        Impkins impkin = (Impkins)spine.GetComponent<Impkins> ();
+        GameObject spine = Instantiate(prefabz);
+        Impkins impkin = spine.GetComponent<Impkins> ();
         impkin.isStaticImp = isStatic;
         impkin.waitTime = waitTime;
         return impkin;

@@ -38,10 +38,10 @@ public class Plant : MonoBehaviour
 		this.vegetableDisappearParticleSystem = GameObject.Find("VegetableDisappearParticleSystem");
 		// labelSprite is set only from a child named "wns-potionlabel"; without one, the alpha
 		// reset below throws.
-		SpriteRenderer[] componentsInChildren = base.gameObject.GetComponentsInChildren<SpriteRenderer>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		SpriteRenderer[] renderers = base.gameObject.GetComponentsInChildren<SpriteRenderer>();
+		for (int i = 0; i < renderers.Length; i++)
 		{
-			SpriteRenderer spriteRenderer = componentsInChildren[i];
+			SpriteRenderer spriteRenderer = renderers[i];
 			if (spriteRenderer.name == "wns-potionlabel")
 			{
 				this.labelSprite = spriteRenderer;
@@ -107,7 +107,7 @@ public class Plant : MonoBehaviour
 			Plant.growTime = 4f;
 		}
 		// Five phases, each growTime/5 long; with the tutorial's 4 s that is 0.8 s per phase.
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < totalPhase; i++)
 		{
 			SoundManager.sharedInstance.PlayFromContainerSounds("wns_plantgrow", false);
 			float originalScaleGrow = base.transform.localScale.y;
@@ -131,7 +131,7 @@ public class Plant : MonoBehaviour
 				base.GetComponentInChildren<TouchableObject>().SetTouchEnabled(true);
 				base.GetComponentInChildren<ParticleSystem>().Play();
 			}
-			yield return new WaitForSeconds(Plant.growTime / 5f);
+			yield return new WaitForSeconds(Plant.growTime / totalPhase);
 		}
 		ShortcutExtensions.DORotate(this.labelSprite.transform, new Vector3(0f, 0f, -110f), 0.8f, RotateMode.Fast);
 		GameObject tutorialHand = WillowNeedsSupport.sharedIstance().tutorialHand;
@@ -148,7 +148,7 @@ public class Plant : MonoBehaviour
 			// happens here.
 			if (WillowNeedsSupport.sharedIstance().tutorialStep != WillowNeedsSupport.TutorialStep.POTION)
 			{
-				yield return new WaitForSeconds(Plant.growTime / 5f);
+				yield return new WaitForSeconds(Plant.growTime / totalPhase);
 				tutorialHand.transform.position = this.vegetable.transform.position + new Vector3(0.5f, -0.8f, 0f);
 				tutorialHand.GetComponent<TutorialHand>().StartSplineMovement(shield.transform.position);
 				GameObject.Find("VegTutorial").GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);

@@ -76,10 +76,10 @@ public class Vegetable : TouchableObject
 		{
 			return false;
 		}
-		Vector3 vector = Camera.main.ScreenToWorldPoint(touchPosition);
+		Vector3 convertedTouch = Camera.main.ScreenToWorldPoint(touchPosition);
 		// The drag starts only if this collider is the one returned at the touch point, so
 		// overlapping vegetables do not all react.
-		if (base.GetComponent<Collider2D>() == Physics2D.OverlapPoint(new Vector2(vector.x, vector.y)))
+		if (base.GetComponent<Collider2D>() == Physics2D.OverlapPoint(new Vector2(convertedTouch.x, convertedTouch.y)))
 		{
 			this.isTouch = true;
 			// Layer 9 while dragging; the layer is never set back here.
@@ -119,8 +119,8 @@ public class Vegetable : TouchableObject
 		{
 			return;
 		}
-		Vector2 vector = Camera.main.ScreenToWorldPoint(touchPosition);
-		base.transform.position = vector + this.offset;
+		Vector2 convertedTouch = Camera.main.ScreenToWorldPoint(touchPosition);
+		base.transform.position = convertedTouch + this.offset;
 	}
 
 	protected override void OnTouchEnded(Vector3 touchPosition)
@@ -152,11 +152,10 @@ public class Vegetable : TouchableObject
 			});
 			if (Engine.actualGameMode == Engine.GameMode.TUTORIAL && WillowNeedsSupport.sharedIstance().tutorialStep == WillowNeedsSupport.TutorialStep.POTION)
 			{
-				Plant component = WillowNeedsSupport.sharedIstance().tutorialCurrentPlant.GetComponentInChildren<Plant>();
-				component.StartCoroutine(component.Life());
-				WillowNeedsSupport willowNeedsSupport = WillowNeedsSupport.sharedIstance();
+				Plant tutorialPlant = WillowNeedsSupport.sharedIstance().tutorialCurrentPlant.GetComponentInChildren<Plant>();
+				tutorialPlant.StartCoroutine(tutorialPlant.Life());
 				// Moves the tutorial to the next step after the first watering.
-				willowNeedsSupport.tutorialStep += 1;
+				WillowNeedsSupport.sharedIstance().tutorialStep += 1;
 			}
 			else if (Engine.actualGameMode == Engine.GameMode.RELAX || Engine.actualGameMode == Engine.GameMode.MULTI_PLAYER)
 			{

@@ -53,8 +53,7 @@ public class WateringCan : TouchableObject
                 WillowNeedsSupport.sharedIstance().tutorialHand.GetComponent<TutorialHand>().Reset();
                      
                 // Reset particle system
-                var tp = transform.Find("RipeParticleEffectTutorial");
-                tp.GetComponent<ParticleSystem>().Stop();
+                transform.Find("RipeParticleEffectTutorial").GetComponent<ParticleSystem>().Stop();
      
                 // Cancels the pending hint sequence queued by OnTouchEnded, so the hand and
                 // particles do not restart while the player is dragging.
@@ -88,8 +87,6 @@ public class WateringCan : TouchableObject
         // Kills tweens targeting this component; the move and rotate below target the transform,
         // so they are set after this call.
         this.DOKill();
-        var localPosition = transform.position;
-		localPosition.x -= 0.5f;
         wateringCanRigidBody.simulated = false;
         // Springs back upright and home over one second after release.
         transform.DORotate(new Vector3(0,0,0), 1).SetEase(Ease.OutBack);
@@ -107,8 +104,7 @@ public class WateringCan : TouchableObject
                     WillowNeedsSupport.sharedIstance().tutorialCurrentPlant.transform.position);
 
                 // Start the particle system
-                var tp = transform.Find("RipeParticleEffectTutorial");
-                tp.GetComponent<ParticleSystem>().Play();
+                transform.Find("RipeParticleEffectTutorial").GetComponent<ParticleSystem>().Play();
      
                 // make the seed bag visible
                 GameObject.Find("BagSeedTutorial").GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 0.4f);

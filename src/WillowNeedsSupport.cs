@@ -140,8 +140,8 @@ public class WillowNeedsSupport : Engine
     }
 
     private void SmokeAnimation(Vector3 position){
-        GameObject gameObj = Instantiate(Resources.Load("Smoke", typeof(GameObject)), position, Quaternion.identity) as GameObject;
-        gameObj.GetComponent<Animator>().speed = 2;
+        GameObject smoke = Instantiate(Resources.Load("Smoke", typeof(GameObject)), position, Quaternion.identity) as GameObject;
+        smoke.GetComponent<Animator>().speed = 2;
     }
 
     /// <summary>
@@ -215,14 +215,14 @@ public class WillowNeedsSupport : Engine
         Plant.growTime = nextLvl.GetPlantGrowTime();
         Plant.vegLifeTime = nextLvl.GetVegLifeTime();
 
-        GameObject[] goArray = new GameObject[nextLvl.GetPlant()];
+        GameObject[] pots = new GameObject[nextLvl.GetPlant()];
         SoundManager.sharedInstance.PlayFromContainerSounds("something_disappear", false);
         for(int i = 0; i < nextLvl.GetPlant(); i++){
             var go = Instantiate(plantPrefab, plantsPool.transform);
             go.transform.position = plantsPosition[i + 1];
             go.transform.localScale = Vector3.one;
             go.GetComponent<SpriteRenderer>().enabled = false;
-            goArray[i] = go;
+            pots[i] = go;
             this.SmokeAnimation(plantsPosition[i + 1]);
             StartCoroutine(WaitAndDo(0.2f, () => {
                 go.GetComponent<SpriteRenderer>().enabled = true;
@@ -309,14 +309,12 @@ public class WillowNeedsSupport : Engine
             }
             case GameMode.RELAX: {
                 levels = new WNSLevel[1];
-                var nextLvl = new WNSLevel(5, -1, 6.0f, 4);
-                levels[0] = nextLvl;
+                levels[0] = new WNSLevel(5, -1, 6.0f, 4);
                 break;
             }
             case GameMode.TUTORIAL: {
                 levels = new WNSLevel[1];
-                var nextLvl = new WNSLevel(1, -1, 6.0f, 1.5f);
-                levels[0] = nextLvl;
+                levels[0] = new WNSLevel(1, -1, 6.0f, 1.5f);
                 break;
             }
             default:
@@ -356,10 +354,10 @@ public class WillowNeedsSupport : Engine
             ChooseModeAndPlay();
     }
 
-    public void Score(GameObject veg)
+    public void Score(GameObject shield)
     {
         RefreshScore(1);
-        ShowScoredPointsNearObject(veg.transform.position, 1);
+        ShowScoredPointsNearObject(shield.transform.position, 1);
         nella.NellaYesAnim();
         willow.WillowYesAnim();
         goalCounter++;
