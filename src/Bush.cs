@@ -57,12 +57,12 @@ public class Bush : MonoBehaviour {
     {
         var col = GetComponent<PolygonCollider2D>();
 
-        Vector3 mousePosition = Input.touches[0].position;
-        mousePosition.z = 10;
+        Vector3 touchPosition = Input.touches[0].position;
+        touchPosition.z = 10;
         // z = 10 is the camera distance at which the tap is mapped into the world.
-        var worldMousePosition = Camera.main.ScreenToWorldPoint(mousePosition);
+        var worldTouchPosition = Camera.main.ScreenToWorldPoint(touchPosition);
 
-        if (col.OverlapPoint(worldMousePosition))
+        if (col.OverlapPoint(worldTouchPosition))
         {
             transform.DOShakePosition(0.4f, new Vector2(.1f, .1f));
 

@@ -77,54 +77,54 @@ public class CharInfo : MonoBehaviour
     {
         if(charInfoIndex == 1)
         {
-            Info info1 = new Info(new Vector3(1651f, 117f, 0f), new Vector3(1274f, 150f, 0f), new Vector3(70f, 70f, 1f), -2, Vector3.zero);
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(1548f, 126f, 0f), new Vector3(1803f, 126f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(0f, -180f, 0f));
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(1325f, -386f, 0f), new Vector3(1005f, 103f, 0f), new Vector3(70f, 70f, 1f), -2, Vector3.zero);
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(-56f, 266f, 0f), new Vector3(156f, 520f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(0f, -180f, 0f));
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(825f, -243f, 0f), new Vector3(707f, 67f, 0f), new Vector3(60f, 60f, 1f), -4, Vector3.zero);
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(226f, 103f, 0f), new Vector3(455f, 369f, 0f), new Vector3(50f, 50f, 1f), -6, new Vector3(0f, -180f, 0f));
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(1583f, 202f, 0f), new Vector3(1336f, 446f, 0f), new Vector3(50f, 50f, 1f), -6, Vector3.zero);
-            infoList.Add(info1);
+            Info info = new Info(new Vector3(1651f, 117f, 0f), new Vector3(1274f, 150f, 0f), new Vector3(70f, 70f, 1f), -2, Vector3.zero);
+            infoList.Add(info);
+            info = new Info(new Vector3(1548f, 126f, 0f), new Vector3(1803f, 126f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(0f, -180f, 0f));
+            infoList.Add(info);
+            info = new Info(new Vector3(1325f, -386f, 0f), new Vector3(1005f, 103f, 0f), new Vector3(70f, 70f, 1f), -2, Vector3.zero);
+            infoList.Add(info);
+            info = new Info(new Vector3(-56f, 266f, 0f), new Vector3(156f, 520f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(0f, -180f, 0f));
+            infoList.Add(info);
+            info = new Info(new Vector3(825f, -243f, 0f), new Vector3(707f, 67f, 0f), new Vector3(60f, 60f, 1f), -4, Vector3.zero);
+            infoList.Add(info);
+            info = new Info(new Vector3(226f, 103f, 0f), new Vector3(455f, 369f, 0f), new Vector3(50f, 50f, 1f), -6, new Vector3(0f, -180f, 0f));
+            infoList.Add(info);
+            info = new Info(new Vector3(1583f, 202f, 0f), new Vector3(1336f, 446f, 0f), new Vector3(50f, 50f, 1f), -6, Vector3.zero);
+            infoList.Add(info);
         }
         else if (charInfoIndex == 2)
         {
-            Info info1 = new Info(new Vector3(1651f, 117f, 0f), new Vector3(1388f, 100f, 0f), new Vector3(70f, 70f, 1f), -2, Vector3.zero);
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(1548f, 126f, 0f), new Vector3(1796f, 126f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(0f, -180f, 0f));
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(1325f, -386f, 0f), new Vector3(1131f, 44f, 0f), new Vector3(70f, 70f, 1f), -2, Vector3.zero);
-            infoList.Add(info1);
+            Info info = new Info(new Vector3(1651f, 117f, 0f), new Vector3(1388f, 100f, 0f), new Vector3(70f, 70f, 1f), -2, Vector3.zero);
+            infoList.Add(info);
+            info = new Info(new Vector3(1548f, 126f, 0f), new Vector3(1796f, 126f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(0f, -180f, 0f));
+            infoList.Add(info);
+            info = new Info(new Vector3(1325f, -386f, 0f), new Vector3(1131f, 44f, 0f), new Vector3(70f, 70f, 1f), -2, Vector3.zero);
+            infoList.Add(info);
             // This entry has a Z rotation as well as a flip. Most of the other entries only flip
             // with a Y of -180.
-            info1 = new Info(new Vector3(7f, 600f, 0f), new Vector3(236f, 540f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(-180f, 0f, -130));
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(825f, -243f, 0f), new Vector3(707f, 109f, 0f), new Vector3(60f, 60f, 1f), -4, Vector3.zero);
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(703f, -99f, 0f), new Vector3(703f, 256f, 0f), new Vector3(50f, 50f, 1f), -6, new Vector3(0f, -180f, 0f));
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(1201f, 1485f, 0f), new Vector3(1076f, 1018f, 0f), new Vector3(60f, 60f, 1f), -2, new Vector3(0f, 180f, 190f));
-            infoList.Add(info1);
+            info = new Info(new Vector3(7f, 600f, 0f), new Vector3(236f, 540f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(-180f, 0f, -130));
+            infoList.Add(info);
+            info = new Info(new Vector3(825f, -243f, 0f), new Vector3(707f, 109f, 0f), new Vector3(60f, 60f, 1f), -4, Vector3.zero);
+            infoList.Add(info);
+            info = new Info(new Vector3(703f, -99f, 0f), new Vector3(703f, 256f, 0f), new Vector3(50f, 50f, 1f), -6, new Vector3(0f, -180f, 0f));
+            infoList.Add(info);
+            info = new Info(new Vector3(1201f, 1485f, 0f), new Vector3(1076f, 1018f, 0f), new Vector3(60f, 60f, 1f), -2, new Vector3(0f, 180f, 190f));
+            infoList.Add(info);
         }
         else if (charInfoIndex == 3)
         {
-            Info info1 = new Info(new Vector3(2036f, 126f, 0f), new Vector3(1600f, 150f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(0f, 0f, 0f));
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(1274f, -316f, 0f), new Vector3(1155f, 100f, 0f), new Vector3(70f, 70f, 1f), -2, Vector3.zero);
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(-150f, 567f, 0f), new Vector3(165f, 451f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(-180f, 0f, -160f));
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(1043f, 106f, 0f), new Vector3(877f, 255f, 0f), new Vector3(60f, 60f, 1f), -4, Vector3.zero);
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(226f, -20f, 0f), new Vector3(477f, 315f, 0f), new Vector3(50f, 50f, 1f), -6, new Vector3(0f, -180f, 0f));
-            infoList.Add(info1);
-            info1 = new Info(new Vector3(1145f, 1077f, 0f), new Vector3(1145f, 822f, 0f), new Vector3(50f, 50f, 1f), -6, new Vector3(0f, 0f, 190f));
-            infoList.Add(info1);
+            Info info = new Info(new Vector3(2036f, 126f, 0f), new Vector3(1600f, 150f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(0f, 0f, 0f));
+            infoList.Add(info);
+            info = new Info(new Vector3(1274f, -316f, 0f), new Vector3(1155f, 100f, 0f), new Vector3(70f, 70f, 1f), -2, Vector3.zero);
+            infoList.Add(info);
+            info = new Info(new Vector3(-150f, 567f, 0f), new Vector3(165f, 451f, 0f), new Vector3(70f, 70f, 1f), -2, new Vector3(-180f, 0f, -160f));
+            infoList.Add(info);
+            info = new Info(new Vector3(1043f, 106f, 0f), new Vector3(877f, 255f, 0f), new Vector3(60f, 60f, 1f), -4, Vector3.zero);
+            infoList.Add(info);
+            info = new Info(new Vector3(226f, -20f, 0f), new Vector3(477f, 315f, 0f), new Vector3(50f, 50f, 1f), -6, new Vector3(0f, -180f, 0f));
+            infoList.Add(info);
+            info = new Info(new Vector3(1145f, 1077f, 0f), new Vector3(1145f, 822f, 0f), new Vector3(50f, 50f, 1f), -6, new Vector3(0f, 0f, 190f));
+            infoList.Add(info);
         }
     }
 

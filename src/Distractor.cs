@@ -20,12 +20,12 @@ public class Distractor : MonoBehaviour
     {
         animationChars = GetComponentsInChildren<SkeletonAnimationManager>();
 
-        CharInfo.Info info1 = new CharInfo.Info(new Vector3(1638f, -378f, 0f), new Vector3(963f, -378f, 0f), new Vector3(60f, 60f, 60f), 1, new Vector3(0f, 0f, 90f));
-        infoList.Add(info1);
-        info1 = new CharInfo.Info(new Vector3(-1700f, 94f, 0f), new Vector3(-1081f, 94f, 0f), new Vector3(60f, 60f, 60f), 1, new Vector3(0f, 0f, -90f));
-        infoList.Add(info1);
-        info1 = new CharInfo.Info(new Vector3(67f, 1449f, 0f), new Vector3(67f, 520f, 0f), new Vector3(60f, 60f, 60f), 1, new Vector3(0f, 0f, 180f));
-        infoList.Add(info1);
+        CharInfo.Info info = new CharInfo.Info(new Vector3(1638f, -378f, 0f), new Vector3(963f, -378f, 0f), new Vector3(60f, 60f, 60f), 1, new Vector3(0f, 0f, 90f));
+        infoList.Add(info);
+        info = new CharInfo.Info(new Vector3(-1700f, 94f, 0f), new Vector3(-1081f, 94f, 0f), new Vector3(60f, 60f, 60f), 1, new Vector3(0f, 0f, -90f));
+        infoList.Add(info);
+        info = new CharInfo.Info(new Vector3(67f, 1449f, 0f), new Vector3(67f, 520f, 0f), new Vector3(60f, 60f, 60f), 1, new Vector3(0f, 0f, 180f));
+        infoList.Add(info);
     }
 
     public IEnumerator StartDistractor()

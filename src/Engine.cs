@@ -44,23 +44,19 @@ public class Engine : InteractiveLayer {
 		darkPanelUI = GameObject.Find("UIDarkPanel");
 
 		GameObject.Find("MenuButton").GetComponent<ButtonHandler>().AddActionButton(()=>{
-			GameObject lsPrefab = Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
-			StartCoroutine(lsPrefab.GetComponent<SceneLoader>().LoadScene("Menu/Menu"));
+			GameObject loadingScreen = Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
+			StartCoroutine(loadingScreen.GetComponent<SceneLoader>().LoadScene("Menu/Menu"));
 
 			mixpanel.Value gameDetail = new mixpanel.Value();
-			gameDetail["Game Title"] = (mixpanel.detail.Value) 
-				Menu.GetGameSelected();
-			gameDetail["Source"] = (mixpanel.detail.Value) "map";
-			gameDetail["Mode"] = (mixpanel.detail.Value)
-				GetGameMode();
-			gameDetail["Game Ending Level"] = (mixpanel.detail.Value)
-				( actualLevel + 1);
+			gameDetail["Game Title"] = Menu.GetGameSelected();
+			gameDetail["Source"] = "map";
+			gameDetail["Mode"] = GetGameMode();
+			gameDetail["Game Ending Level"] = actualLevel + 1;
 			mixpanel.Mixpanel.Track("Minigame Closed", gameDetail);
 
 			mixpanel.Value gameMapOpen = new mixpanel.Value();
-			gameMapOpen["Game Title"] = (mixpanel.detail.Value)
-				Menu.GetGameSelected();
-			gameMapOpen["Game Type"] = (mixpanel.detail.Value) "minigame";
+			gameMapOpen["Game Title"] = Menu.GetGameSelected();
+			gameMapOpen["Game Type"] = "minigame";
 			mixpanel.Mixpanel.Track("Map Clicked", gameMapOpen);
 		});
 
@@ -79,16 +75,13 @@ public class Engine : InteractiveLayer {
 					PlayAgain();
 
 					mixpanel.Value gamePlayAgain = new mixpanel.Value();
-					gamePlayAgain["Game Title"] = (mixpanel.detail.Value)
-						Menu.GetGameSelected();
+					gamePlayAgain["Game Title"] = Menu.GetGameSelected();
 					mixpanel.Mixpanel.Track("Play Again Clicked", gamePlayAgain);
 
 					mixpanel.Value gameDetail = new mixpanel.Value();
-					gameDetail["Game Title"] = (mixpanel.detail.Value) 
-						Menu.GetGameSelected();
-					gameDetail["Source"] = (mixpanel.detail.Value) "play again";
-					gameDetail["Mode"] = (mixpanel.detail.Value)
-						GetGameMode();
+					gameDetail["Game Title"] = Menu.GetGameSelected();
+					gameDetail["Source"] = "play again";
+					gameDetail["Mode"] = GetGameMode();
 					mixpanel.Mixpanel.Track("Minigame Start", gameDetail);
 				});
 				b.AddActionOnDownButton (()=>{
@@ -108,8 +101,8 @@ public class Engine : InteractiveLayer {
 				}
 				b.AddActionButton(()=>{
 					SoundManager.sharedInstance.PlayFromContainerSounds("button_rs02");
-					GameObject lsPrefab = Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
-					StartCoroutine(lsPrefab.GetComponent<SceneLoader>().LoadScene("Memory/MemoryCollector"));
+					GameObject loadingScreen = Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
+					StartCoroutine(loadingScreen.GetComponent<SceneLoader>().LoadScene("Memory/MemoryCollector"));
 					PlayerPrefs.SetString("Reward Opened Source", "win screen");
 
 				});
@@ -133,11 +126,9 @@ public class Engine : InteractiveLayer {
 		// Tracking reports it 1-based as actualLevel + 1.
 		actualLevel = 0 ;
 		mixpanel.Value startGameDetail = new mixpanel.Value();
-		startGameDetail["Game Title"] = (mixpanel.detail.Value) 
-			Menu.GetGameSelected();
-		startGameDetail["Source"] = (mixpanel.detail.Value) PlayerPrefs.GetString("Minigame Source");
-		startGameDetail["Mode"] = (mixpanel.detail.Value)
-			GetGameMode();
+		startGameDetail["Game Title"] = Menu.GetGameSelected();
+		startGameDetail["Source"] = PlayerPrefs.GetString("Minigame Source");
+		startGameDetail["Mode"] = GetGameMode();
 		mixpanel.Mixpanel.Track("Minigame Start", startGameDetail);
 	}
 
@@ -151,8 +142,8 @@ public class Engine : InteractiveLayer {
 	// Update is called once per frame
 	protected virtual void Update () {
 		if(Input.GetKeyDown(KeyCode.Escape)){
-			GameObject lsPrefab = Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
-			StartCoroutine(lsPrefab.GetComponent<SceneLoader>().LoadScene("Menu/Menu"));
+			GameObject loadingScreen = Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
+			StartCoroutine(loadingScreen.GetComponent<SceneLoader>().LoadScene("Menu/Menu"));
 		}
 		
 	}
@@ -230,24 +221,20 @@ public class Engine : InteractiveLayer {
 		// The next scene only loads when unlockGame is 1, but the close events are tracked either
 		// way.
 		if(PlayerPrefs.GetInt("unlockGame") == 1){
-			GameObject lsPrefab = Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
-			StartCoroutine(lsPrefab.GetComponent<SceneLoader>().LoadScene(
+			GameObject loadingScreen = Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
+			StartCoroutine(loadingScreen.GetComponent<SceneLoader>().LoadScene(
 				Menu.NextGame()));
 		}
 
 		mixpanel.Value gameDetail = new mixpanel.Value();
-		gameDetail["Game Title"] = (mixpanel.detail.Value) 
-			Menu.GetGameSelected();
-		gameDetail["Source"] = (mixpanel.detail.Value) "map";
-		gameDetail["Mode"] = (mixpanel.detail.Value)
-			GetGameMode();
-		gameDetail["Game Ending Level"] = (mixpanel.detail.Value)
-			(actualLevel + 1);
+		gameDetail["Game Title"] = Menu.GetGameSelected();
+		gameDetail["Source"] = "map";
+		gameDetail["Mode"] = GetGameMode();
+		gameDetail["Game Ending Level"] = actualLevel + 1;
 		mixpanel.Mixpanel.Track("Minigame Closed", gameDetail);
 
 		mixpanel.Value gameDetailNG = new mixpanel.Value();
-		gameDetailNG["Game Title"] = (mixpanel.detail.Value) 
-			Menu.GetGameSelected();
+		gameDetailNG["Game Title"] = Menu.GetGameSelected();
 		mixpanel.Mixpanel.Track("Next Game Clicked", gameDetailNG);
 	}
 
@@ -260,8 +247,7 @@ public class Engine : InteractiveLayer {
 
 		if (score >= 20) { 
 			mixpanel.Value gameDetail = new mixpanel.Value ();
-			gameDetail ["Game Title"] = (mixpanel.detail.Value)
-			Menu.GetGameSelected ();
+			gameDetail ["Game Title"] = Menu.GetGameSelected ();
 
 			mixpanel.Mixpanel.Track ("Reward Card Unlocked", gameDetail);
 		}
@@ -270,7 +256,6 @@ public class Engine : InteractiveLayer {
 		SoundManager.sharedInstance.PlayJingle("ws_music");
 		SoundManager.sharedInstance.PlayFromContainerSounds("ws_nella");
 
-		int waitScore = score;
 		winNella.SetActive(true);
 		winNella.GetComponent<NellaWinScreen>().NellaWinScreenAnimation();
 
@@ -292,10 +277,9 @@ public class Engine : InteractiveLayer {
 		if(GameObject.Find("Reward")){
 			Transform reward = GameObject.Find("Reward").transform;
 			reward.localScale = Vector3.zero;
-			Tweener tweenReward = reward.DOScale(Vector3.one, 0.6f).SetEase(Ease.OutBack);
-			tweenReward.OnComplete(() => {
+			reward.DOScale(Vector3.one, 0.6f).SetEase(Ease.OutBack).OnComplete(() => {
 				Transform rewardButtonLight = reward.transform.Find("RewardButtonLight");
-				Tweener tweenRewardLight = rewardButtonLight.GetComponent<Image>().DOColor(
+				rewardButtonLight.GetComponent<Image>().DOColor(
 					new Color(1,1,1,1), 0.2f
 				).SetLoops(2, LoopType.Yoyo);
 			});
@@ -313,13 +297,12 @@ public class Engine : InteractiveLayer {
 		}
 
 
-		Tweener tween = nextGame.DOScale(Vector3.one, 0.6f).SetEase(Ease.OutBack);
-		tween = playAgain.DOScale(Vector3.one, 0.6f).SetEase(Ease.OutBack);
+		nextGame.DOScale(Vector3.one, 0.6f).SetEase(Ease.OutBack);
+		playAgain.DOScale(Vector3.one, 0.6f).SetEase(Ease.OutBack);
 
 		mixpanel.Value gameDetailWS = new mixpanel.Value();
-		gameDetailWS["Game Title"] = (mixpanel.detail.Value) 
-			Menu.GetGameSelected();
-		gameDetailWS["Game Type"] = (mixpanel.detail.Value) "minigame";
+		gameDetailWS["Game Title"] = Menu.GetGameSelected();
+		gameDetailWS["Game Type"] = "minigame";
 		mixpanel.Mixpanel.Track("Win Screen", gameDetailWS);
 	}
 

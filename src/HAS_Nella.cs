@@ -55,10 +55,10 @@ public class HAS_Nella : MonoBehaviour
         DOTween.To(x => nellaAnim.skeleton.A = x, nellaAnim.skeleton.A, 1, time);
     }
 
-    void IdleAnimation(Spine.TrackEntry animation)
+    void IdleAnimation(Spine.TrackEntry entry)
     {
         // Idle completes on every loop, so only the one-shot names switch back to idle.
-        if(animation.Animation.Name == "nella-yes" || animation.Animation.Name == "nella-nope" || animation.Animation.Name == "nella-start")
+        if(entry.Animation.Name == "nella-yes" || entry.Animation.Name == "nella-nope" || entry.Animation.Name == "nella-start")
         {
             nellaAnim.loop = true;
             nellaAnim.AnimationName = "nella-idle";

@@ -56,10 +56,10 @@ public class Leafs : MonoBehaviour
     {
         if (Input.touches[0].phase == TouchPhase.Began)
         {
-            Vector3 v = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-            Vector2 v2 = new Vector2(v.x, v.y);
+            Vector3 worldPosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+            Vector2 worldPos2D = new Vector2(worldPosition.x, worldPosition.y);
 
-            if (GetComponent<Collider2D>() == Physics2D.OverlapPoint(v2))
+            if (GetComponent<Collider2D>() == Physics2D.OverlapPoint(worldPos2D))
             {
                 // isTouch ties the following move and end phases to the leaf that was touched.
                 isTouch = true;

@@ -28,15 +28,15 @@ public class PlaneMeshDeformation : MonoBehaviour {
             // Reading .mesh makes a per-instance copy, so the shared asset is left unchanged.
             meshFilter.mesh.MarkDynamic();
 
-            Vector3[] mesh = meshFilter.mesh.vertices;
+            Vector3[] vertices = meshFilter.mesh.vertices;
 
             // Vertex indices 5, 50, 70 and 120 need a mesh with at least 121 vertices.
-            mesh[5] = new Vector3(point1.transform.position.x, 0, point1.transform.position.y);
-            mesh[50] = new Vector3(point2.transform.position.x, 0, point2.transform.position.y);
-            mesh[70] = new Vector3(point3.transform.position.x, 0, point3.transform.position.y);
-            mesh[120] = new Vector3(point4.transform.position.x, 0, point4.transform.position.y);
+            vertices[5] = new Vector3(point1.transform.position.x, 0, point1.transform.position.y);
+            vertices[50] = new Vector3(point2.transform.position.x, 0, point2.transform.position.y);
+            vertices[70] = new Vector3(point3.transform.position.x, 0, point3.transform.position.y);
+            vertices[120] = new Vector3(point4.transform.position.x, 0, point4.transform.position.y);
 
-            meshFilter.mesh.vertices = mesh;
+            meshFilter.mesh.vertices = vertices;
             meshFilter.mesh.RecalculateNormals();
         }
 	}

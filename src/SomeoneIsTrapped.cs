@@ -30,8 +30,7 @@ public class SomeoneIsTrapped : Engine
         Physics2D.IgnoreLayerCollision(0,8,true);
         _nella = Instantiate(nella, transform.parent);
         // The spawn point is the bottom-right screen corner, 10 units from the camera.
-        var nellaPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 10));
-        _nella.transform.position = nellaPosition;
+        _nella.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 10));
 
         switch (actualGameMode)
         {
@@ -40,23 +39,18 @@ public class SomeoneIsTrapped : Engine
 
                 // Arguments are obstacle count and timer. Time mode runs 4 then 6 obstacles, 40
                 // each.
-                SITLevel lvl1 = new SITLevel(4, 40);
-                levels[0] = lvl1;
-
-                SITLevel lvl2 = new SITLevel(6, 40);
-                levels[1] = lvl2;
+                levels[0] = new SITLevel(4, 40);
+                levels[1] = new SITLevel(6, 40);
                 break;
             case GameMode.RELAX:
                 levels = new SITLevel[1];
 
-                SITLevel relax = new SITLevel(4, -1);
-                levels[0] = relax;
+                levels[0] = new SITLevel(4, -1);
                 break;
             case GameMode.TUTORIAL:
                 levels = new SITLevel[1];
 
-                SITLevel tutorial = new SITLevel(2, -1);
-                levels[0] = tutorial;
+                levels[0] = new SITLevel(2, -1);
                 break;
             default:
                 Debug.Log("[INFO] We are not operating on Someone Is Trapped game mode!");

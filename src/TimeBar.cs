@@ -12,7 +12,7 @@ public class TimeBar : MonoBehaviour
 
     void Awake()
     {
-        bar = GameObject.Find("BarColor").gameObject; 
+        bar = GameObject.Find("BarColor"); 
     }
 
     public void StartTimeBar(int time)
