@@ -70,9 +70,9 @@ public class CardsAnimator : TouchableObject
 
         // Only the left three quarters of the screen accept a touch; for example, at 1920 pixels
         // wide, touches at x of 1440 or more are ignored.
-        float membersWidth_75 = (float)(Screen.width * 0.75);
+        float touchableWidth = (float)(Screen.width * 0.75);
 
-        if (touchPosition.x < membersWidth_75 && boxCollider.OverlapPoint(touchWorldPosition2D) )
+        if (touchPosition.x < touchableWidth && boxCollider.OverlapPoint(touchWorldPosition2D) )
         {
             return true;
         }

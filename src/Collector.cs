@@ -25,12 +25,12 @@ public class Collector : MonoBehaviour
 
         // A card counts as owned only when its PlayerPrefs flag is exactly 1; a missing key reads
         // as 0 and shows the card back.
-        for (int i=0;i<27;i++)
+        for (int i=0;i<CardsManager.numBasicCards;i++)
 		{
             // If we have the card with index i
             if(PlayerPrefs.GetInt("card_" + (i+1)) == 1)
 			{
-				GameObject card = Instantiate(prefabCard, container.transform) as GameObject;
+				GameObject card = Instantiate(prefabCard, container.transform);
                 // Even and odd slots lean in opposite directions. The index restarts in each loop,
                 // so every group starts leaning the same way.
                 if (i % 2 == 0)
@@ -48,7 +48,7 @@ public class Collector : MonoBehaviour
 			else
 			{
 				// Show a gray card
-				GameObject card = Instantiate(prefabCard, container.transform) as GameObject;
+				GameObject card = Instantiate(prefabCard, container.transform);
                 if (i % 2 == 0)
                 {
                     card.transform.eulerAngles = new Vector3(0f, 0f, cardRotation);
@@ -67,12 +67,12 @@ public class Collector : MonoBehaviour
 			rectContainer.sizeDelta = sizeDelta;
 		}
 
-		for (int i=0;i<11;i++)
+		for (int i=0;i<CardsManager.numSilverCards;i++)
 		{
             // If we have the card with index i
             if (PlayerPrefs.GetInt("card_s" + (i + 1)) == 1)
 			{
-				GameObject card = Instantiate(prefabCard, container.transform) as GameObject;
+				GameObject card = Instantiate(prefabCard, container.transform);
                 if (i % 2 == 0)
                 {
                     card.transform.eulerAngles = new Vector3(0f, 0f, cardRotation);
@@ -87,7 +87,7 @@ public class Collector : MonoBehaviour
 			else
 			{
                 // Show a gray card
-                GameObject card = Instantiate(prefabCard, container.transform) as GameObject;
+                GameObject card = Instantiate(prefabCard, container.transform);
                 if (i % 2 == 0)
                 {
                     card.transform.eulerAngles = new Vector3(0f, 0f, cardRotation);
@@ -104,12 +104,12 @@ public class Collector : MonoBehaviour
 			rectContainer.sizeDelta = sizeDelta;
 		}
 
-		for (int i=0;i<6;i++)
+		for (int i=0;i<CardsManager.numGoldCards;i++)
 		{
             // If we have the card with index i
             if (PlayerPrefs.GetInt("card_g" + (i + 1)) == 1)
 			{
-				GameObject card = Instantiate(prefabCard, container.transform) as GameObject;
+				GameObject card = Instantiate(prefabCard, container.transform);
                 if (i % 2 == 0)
                 {
                     card.transform.eulerAngles = new Vector3(0f, 0f, cardRotation);
@@ -124,7 +124,7 @@ public class Collector : MonoBehaviour
 			else
 			{
                 // Show a gray card
-                GameObject card = Instantiate(prefabCard, container.transform) as GameObject;
+                GameObject card = Instantiate(prefabCard, container.transform);
                 if (i % 2 == 0)
                 {
                     card.transform.eulerAngles = new Vector3(0f, 0f, cardRotation);

@@ -71,7 +71,7 @@ public class Heart : MonoBehaviour {
         // start animation of the heart shape, oldScore charge the bar base on the old score
         float barHeight = bar.GetComponent<RectTransform>().rect.size.y;
         // Each point raises the bar by one twentieth of its height, matching goals.
-        float step = barHeight / 20;
+        float step = barHeight / goals;
 
         bar.transform.localPosition = new Vector3(0f, originPosition.y + (oldScore * (step)), 0.0f);
 

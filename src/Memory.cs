@@ -99,8 +99,7 @@ public class Memory : MemoryEngine
                     Vector3 gridPosition = new Vector3(0f, 636f, 0f);
                     bool pickSilver = false;
                     bool pickGold = false;
-                    MemLevel firstLvl = new MemLevel(card, cardSize, cardSpacing, constraintRow, gridPosition, pickSilver, pickGold);
-                    this.levels[0] = firstLvl;
+                    this.levels[0] = new MemLevel(card, cardSize, cardSpacing, constraintRow, gridPosition, pickSilver, pickGold);
 
                     card = 12;
                     cardSize = new Vector2(350f, 350f);
@@ -109,8 +108,7 @@ public class Memory : MemoryEngine
                     gridPosition = new Vector3(0f, 570f, 0f);
                     pickSilver = true;
                     pickGold = false;
-                    MemLevel secondLvl = new MemLevel(card, cardSize, cardSpacing, constraintRow, gridPosition, pickSilver, pickGold);
-                    this.levels[1] = secondLvl;
+                    this.levels[1] = new MemLevel(card, cardSize, cardSpacing, constraintRow, gridPosition, pickSilver, pickGold);
 
                     card = 18;
                     cardSize = new Vector2(300f, 300f);
@@ -119,8 +117,7 @@ public class Memory : MemoryEngine
                     gridPosition = new Vector3(0f, 540f, 0f);
                     pickSilver = true;
                     pickGold = true;
-                    MemLevel thirdLvl = new MemLevel(card, cardSize, cardSpacing, constraintRow, gridPosition, pickSilver, pickGold);
-                    this.levels[2] = thirdLvl;
+                    this.levels[2] = new MemLevel(card, cardSize, cardSpacing, constraintRow, gridPosition, pickSilver, pickGold);
                 }
                 break;
             case GameMode.TUTORIAL:
@@ -194,15 +191,15 @@ public class Memory : MemoryEngine
 
             // Get from the bottom of the pool (substitute one of the basic cards already generated) a silver pair
             Card[] cardsInTheGrid = cardsPool.GetComponentsInChildren<Card>();
-            int lastCardIndex = cardsInTheGrid.Length;
+            int cardCount = cardsInTheGrid.Length;
 
             // Overwrites the last dealt pair with the silver pair. The basic card it replaces
             // stays out of the deck, which still leaves exactly two of each card.
-            cardsInTheGrid[lastCardIndex - 1].isSilver = true;
-            cardsInTheGrid[lastCardIndex - 1].index = silverCardIndex;
+            cardsInTheGrid[cardCount - 1].isSilver = true;
+            cardsInTheGrid[cardCount - 1].index = silverCardIndex;
 
-            cardsInTheGrid[lastCardIndex - 2].isSilver = true;
-            cardsInTheGrid[lastCardIndex - 2].index = silverCardIndex;
+            cardsInTheGrid[cardCount - 2].isSilver = true;
+            cardsInTheGrid[cardCount - 2].index = silverCardIndex;
         }
 
         int numberOfGoldCards = PlayerPrefs.GetInt("goldCardsUnlocked");
@@ -214,18 +211,18 @@ public class Memory : MemoryEngine
             // Get from the bottom of the pool (substitute one of the basic cards already generated) a gold pair
 
             Card[] cardsInTheGrid = cardsPool.GetComponentsInChildren<Card>();
-            int lastCardIndex = cardsInTheGrid.Length;
+            int cardCount = cardsInTheGrid.Length;
 
             // Gold takes the second-to-last pair, the third and fourth card from the end, so it
             // never overlaps the silver pair.
-            cardsInTheGrid[lastCardIndex - 3].isGold = true;
-            cardsInTheGrid[lastCardIndex - 3].index = goldCardIndex;
+            cardsInTheGrid[cardCount - 3].isGold = true;
+            cardsInTheGrid[cardCount - 3].index = goldCardIndex;
 
-            cardsInTheGrid[lastCardIndex - 4].isGold = true;
-            cardsInTheGrid[lastCardIndex - 4].index = goldCardIndex;
+            cardsInTheGrid[cardCount - 4].isGold = true;
+            cardsInTheGrid[cardCount - 4].index = goldCardIndex;
         }
 
-        StartCoroutine(WaitAndDo(0.50f, (System.Action)(() => 
+        StartCoroutine(WaitAndDo(0.50f, () => 
         {
             cardsPool.GetComponent<GridLayoutGroup>().enabled = false;
             // Uses the level's card count, so it assumes the pool holds exactly those cards.
@@ -233,7 +230,7 @@ public class Memory : MemoryEngine
 
             // Activate the memory for playing
             this.activate();
-        })));
+        }));
     }
 
     void ShuffleCards(int numCards)
@@ -257,7 +254,7 @@ public class Memory : MemoryEngine
         // Deactivate interaction with cards
         this.deactivate();
 
-        StartCoroutine(WaitAndDo(0.50f, (System.Action)(() =>
+        StartCoroutine(WaitAndDo(0.50f, () =>
         {
             //sounds
             SoundManager.sharedInstance.PlayFromContainerSounds("rs_flipcard");
@@ -276,7 +273,7 @@ public class Memory : MemoryEngine
                     break;
                 }
             }
-        })));
+        }));
     }
 
     void ShowAllCards()
@@ -284,7 +281,7 @@ public class Memory : MemoryEngine
         // Deactivate interaction with cards
         this.deactivate();
 
-        StartCoroutine(WaitAndDo(0.50f, (System.Action)(() =>
+        StartCoroutine(WaitAndDo(0.50f, () =>
         {
             //sounds
             SoundManager.sharedInstance.PlayFromContainerSounds("rs_flipcard");
@@ -294,7 +291,7 @@ public class Memory : MemoryEngine
             {
                 cardsInTheGrid[i].ShowCard(3);
             }
-        })));
+        }));
     }
 
     /// <summary>
@@ -344,10 +341,10 @@ public class Memory : MemoryEngine
             // Score counts matched pairs, so the game is won when it reaches half the level's card
             // count: 3, 6 or 9.
             if (this.levels[MemoryEngine.actualLevel].GetCard() / 2 == this.score) {
-                StartCoroutine(WaitAndDo(1.0f, (System.Action)(() =>
+                StartCoroutine(WaitAndDo(1.0f, () =>
                 {
                     StartCoroutine(ActiveWinScreen());
-                })));
+                }));
             }
         }
         else

@@ -67,11 +67,11 @@ public class MemoryEngine : InteractiveLayer
 
         reward.GetComponent<ButtonHandler>().AddActionButton( () =>
         {
-            StartCoroutine(this.WaitAndDo(0.20f, (System.Action)(() =>
+            StartCoroutine(this.WaitAndDo(0.20f, () =>
             {
                 // The short delay lets the button-down sound start before the scene changes.
                 SceneManager.LoadScene("MemoryCollector");
-            })));
+            }));
         });
         reward.GetComponent<ButtonHandler>().AddActionOnDownButton(() =>
         {
