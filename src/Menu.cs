@@ -178,7 +178,7 @@ public class Menu : MonoBehaviour, ParentGateDelegate {
 	{
 		// Cycles through game values 2 to 6, wrapping from 6 back to HIDEANDSEEK. MENU (1) also
 		// advances to 2.
-		if((int)gameSelected < 6){
+		if(gameSelected < Game.SHAPEOBJECTSAREMIXED){
 			gameSelected = gameSelected + 1;
 		}else{
 			gameSelected = Game.HIDEANDSEEK;

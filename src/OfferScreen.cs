@@ -24,10 +24,10 @@ public class OfferScreen : MonoBehaviour, ParentGateDelegate{
 
 	// Use this for initialization
 	void Start () { 
-		Text text = purchaseLabel.GetComponent<Text>();
+		Text label = purchaseLabel.GetComponent<Text>();
 		// Appends the store's localized price to the label text set in the scene, for example
 		// "Unlock all" becomes "Unlock all $2.99!".
-		text.text = text.text + " " + FindObjectOfType<Purchaser>().GetLocalizedPrice() + "!";
+		label.text = label.text + " " + FindObjectOfType<Purchaser>().GetLocalizedPrice() + "!";
 	}
 
 	public void SelectScreenshot(Transform screenTransform)

@@ -86,19 +86,19 @@ public class ParentPage : MonoBehaviour
 	{
 		// Streaming assets on Android sit inside the APK, so the page is read through WWW and
 		// copied to persistent storage before OpenURL can open it.
-		WWW wWW = new WWW(pagePath);
+		WWW www = new WWW(pagePath);
 		// Busy-waits on the main thread until the read finishes, so the frame is blocked for the
 		// whole load.
-		while (!wWW.isDone)
+		while (!www.isDone)
 		{
 		}
-		string str = Application.persistentDataPath + "/" + Path.GetFileName(pagePath);
+		string copyPath = Application.persistentDataPath + "/" + Path.GetFileName(pagePath);
 		// An existing copy is never overwritten, so a changed page in streaming assets does not
 		// replace one already copied.
-		if (!File.Exists(str))
+		if (!File.Exists(copyPath))
 		{
-			Debug.Log(str);
-			File.WriteAllBytes(str, wWW.bytes);
+			Debug.Log(copyPath);
+			File.WriteAllBytes(copyPath, www.bytes);
 		}
 		pagePath = Application.persistentDataPath + "/" + Path.GetFileName(pagePath);
 		Application.OpenURL(pagePath);

@@ -36,8 +36,7 @@ public class SceneLoader : MonoBehaviour {
 
         // Fading in
         foreach(var image in GetComponentsInChildren<Image>()) {
-            // (byte)1 becomes 1f, full opacity.
-            image.DOFade( (byte)1, 0.5f);
+            image.DOFade( 1, 0.5f);
         }
         yield return new WaitForSeconds(2f);
 
@@ -51,7 +50,7 @@ public class SceneLoader : MonoBehaviour {
 
         // Fading out
         foreach(var image in GetComponentsInChildren<Image>()) {
-            image.DOFade((byte) 0, 0.5f).OnComplete(() => {});
+            image.DOFade(0, 0.5f).OnComplete(() => {});
         }
         // Slightly longer than the 0.5s fade so it ends before the object is destroyed.
         yield return new WaitForSeconds(0.6f);

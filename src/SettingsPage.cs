@@ -27,7 +27,7 @@ public class SettingsPage : MonoBehaviour {
 		Switch musicSwitch = GameObject.Find ("MusicSwitch").GetComponent<Switch> ();
 		Switch soundSwitch = GameObject.Find ("SoundSwitch").GetComponent<Switch> ();
 		Switch trainingModeSwitch = GameObject.Find ("TrainingModeSwitch").GetComponent<Switch> ();
-		Text versionLabel = transform.Find("VersionLabel").GetComponent<Text>() as Text;
+		Text versionLabel = transform.Find("VersionLabel").GetComponent<Text>();
 		versionLabel.text = "Version: " + Application.version;
 
 		musicSwitch.SetEnabled (AppSettings.IsMusicOn ());

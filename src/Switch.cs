@@ -12,15 +12,15 @@ public class Switch : MonoBehaviour, IPointerClickHandler {
 
 	private bool isOn;
 
-	public void SetEnabled(bool enabled){
-		isOn = enabled;
+	public void SetEnabled(bool state){
+		isOn = state;
 		// Transform.Find also sees inactive children.
 		Transform on = transform.Find("On");
 		Transform off = transform.Find("Off");
 		if (on)
-			on.gameObject.SetActive(enabled);
+			on.gameObject.SetActive(state);
 		if (off)
-			off.gameObject.SetActive(!enabled);
+			off.gameObject.SetActive(!state);
 	}
 
 	public void OnPointerClick(PointerEventData eventData){

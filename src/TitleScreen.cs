@@ -22,10 +22,9 @@ public class TitleScreen : TouchableObject, ParentGateDelegate
 
 	private void Awake()
 	{
-		Image component = GameObject.Find("Logo").GetComponent<Image>();
+		Image logo = GameObject.Find("Logo").GetComponent<Image>();
 		// The logo sprite is picked by device language.
-		Sprite sprite = Resources.Load(LocalizationHelper.GetLocalizedResourceName("Logo/logo", string.Empty), typeof(Sprite)) as Sprite;
-		component.sprite = sprite;
+		logo.sprite = Resources.Load(LocalizationHelper.GetLocalizedResourceName("Logo/logo", string.Empty), typeof(Sprite)) as Sprite;
 		this.nellaVideoPlayer = GameObject.Find("VideoPlayer").GetComponent<VideoPlayer>();
 		base.StartCoroutine(this.PrepareVideo());
 	}
@@ -49,9 +48,9 @@ public class TitleScreen : TouchableObject, ParentGateDelegate
 		PlayerPrefs.SetInt("isShowMenu", 1);
 		PlayerPrefs.Save();
 		// Refreshes every PageUpdater under this object once at start.
-		foreach (PageUpdater current in base.GetComponentsInChildren<PageUpdater>())
+		foreach (PageUpdater pageUpdater in base.GetComponentsInChildren<PageUpdater>())
 		{
-			current.UpdatePage();
+			pageUpdater.UpdatePage();
 		}
 	}
 
@@ -81,11 +80,11 @@ public class TitleScreen : TouchableObject, ParentGateDelegate
 			GameObject.Find("ParticleBackground").SetActive(false);
 			// Enables touch so a tap during the video can skip it through OnTouchBegan.
 			base.activeTouch = true;
-			base.StartCoroutine(this.OnComplete());
+			base.StartCoroutine(this.PlayIntro());
 		}
 	}
 
-	private IEnumerator OnComplete()
+	private IEnumerator PlayIntro()
 	{
 		this.lockQuit = true;
 		// Waits a frame at a time until Prepare completes, so Play is never called on an
@@ -113,8 +112,8 @@ public class TitleScreen : TouchableObject, ParentGateDelegate
 	{
 		Debug.Log("gotomenu");
 		SoundManager.sharedInstance.StopAll();
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
-		base.StartCoroutine(gameObject.GetComponent<SceneLoader>().LoadScene("Menu/Menu"));
+		GameObject loadingScreen = UnityEngine.Object.Instantiate(Resources.Load("LoadingScreen", typeof(GameObject))) as GameObject;
+		base.StartCoroutine(loadingScreen.GetComponent<SceneLoader>().LoadScene("Menu/Menu"));
 	}
 
 	protected override bool OnTouchBegan(Vector3 touchPosition)
@@ -124,7 +123,7 @@ public class TitleScreen : TouchableObject, ParentGateDelegate
 		if (this.nellaVideoPlayer.isPlaying && UnityEngine.Object.FindObjectOfType<SceneLoader>() == null)
 		{
 			mixpanel.Mixpanel.Track("Video Skipped");
-			// Stops OnComplete so it does not call GoToMenu again when the video ends.
+			// Stops PlayIntro so it does not call GoToMenu again when the video ends.
 			base.StopAllCoroutines();
 			this.GoToMenu();
 		}
