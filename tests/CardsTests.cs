@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 16–19: the win screen's heart and reward cards, the card collection, the memory game, the unlock rules.
+// The win screen's heart and reward cards, the card collection, the memory game, the unlock rules.
 public class CardsTests {
 	// Opens a scene with the player owning what earlier wins left: the first `basic` basic cards.
 	static void Load(string scene, int basic = 2, int silver = 0, int gold = 0, int paid = 0) {
